@@ -1,0 +1,28 @@
+using Android.Gms.Tasks;
+using FenneMex.CloudService;
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace FenneMex.Droid.CloudService.EventListener
+{
+    /// <summary>
+    /// Completion callback for an acquisition manager's task.
+    /// </summary>
+    class CompletionEventListener : Java.Lang.Object, IOnCompleteListener
+    {
+        FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
+        Android.Gms.Tasks.Task taskResult;
+
+        public CompletionEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        {
+            this.firebaseAgendaManager = firebaseAgendaManager;
+        }
+        public void OnComplete(Android.Gms.Tasks.Task task)
+        {
+            // The outcome is read here but not passed on, so the manager is never told.
+            bool taskCompleted = task.IsSuccessful;
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenneMex.Interfaces
+{
+    public interface IPhotoOverlay
+    {
+        /// <summary>
+        /// Returns a platform object, so callers cast it to the native overlay type.
+        /// </summary>
+        object GetImageOverlay();
+    }
+}
