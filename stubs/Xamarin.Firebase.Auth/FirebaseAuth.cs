@@ -1,0 +1,61 @@
+// Stand-in for Xamarin.Firebase.Auth (com.google.firebase.auth.FirebaseAuth): custom-token sign-in, plain — any
+// non-empty token signs in, an empty one is rejected as by the real SDK.
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Firebase.Auth
+{
+    public interface IAuthResult
+    {
+        FirebaseUser User { get; }
+    }
+
+    public class FirebaseUser : Java.Lang.Object
+    {
+    }
+
+    public class FirebaseAuth : Java.Lang.Object
+    {
+        static readonly Dictionary<FirebaseApp, FirebaseAuth> Instances = new Dictionary<FirebaseApp, FirebaseAuth>();
+
+        public FirebaseUser CurrentUser { get; private set; }
+
+        public static FirebaseAuth GetInstance(FirebaseApp app)
+        {
+            lock (Instances)
+            {
+                if (!Instances.TryGetValue(app, out FirebaseAuth auth))
+                {
+                    auth = new FirebaseAuth();
+                    Instances.Add(app, auth);
+                }
+                return auth;
+            }
+        }
+
+        public Task<IAuthResult> SignInWithCustomTokenAsync(string token)
+        {
+            if (string.IsNullOrEmpty(token))
+            {
+                throw new Java.Lang.IllegalArgumentException("Given String is empty or null");
+            }
+            CurrentUser = new FirebaseUser();
+            return Task.FromResult<IAuthResult>(new AuthResult(CurrentUser));
+        }
+
+        public void SignOut()
+        {
+            CurrentUser = null;
+        }
+
+        sealed class AuthResult : Java.Lang.Object, IAuthResult
+        {
+            public AuthResult(FirebaseUser user)
+            {
+                User = user;
+            }
+
+            public FirebaseUser User { get; }
+        }
+    }
+}
