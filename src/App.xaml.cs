@@ -3,8 +3,6 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using Xamarin.Forms.Xaml;
 using Plugin.Settings.Abstractions;
-using FenneMex.Data;
-using FenneMex.Services;
 using FenneMex.Interfaces;
 using Syncfusion.Licensing;
 using Xamarin.Essentials;
@@ -29,6 +27,7 @@ namespace FenneMex
         static Lazy<IAnalyticsEvent> _analyticsEvent = new Lazy<IAnalyticsEvent>(CreateAnalyticsEvent, true);
         public static float DisplayScreenScaledDensity { get; internal set; }
         public static float DisplayScreenDensity { get; internal set; }
+        public static System.Resources.ResourceManager TextResources { get; } = new System.Resources.ResourceManager("FenneMex.Resx.AppResources", typeof(App).Assembly);
 
 
         public App()

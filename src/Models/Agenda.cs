@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Plugin.Calendars.Abstractions;
-using FenneMex.Services;
 using FenneMex.SettingsService;
 using FenneMex.Utils;
 using static System.String;
@@ -204,7 +203,7 @@ namespace FenneMex.Models
         {
             if (parserJson != null && parserJson.Exists())
             {
-                Vehicles.Clear();
+                this.Vehicles.Clear();
                 List<ParserJson> Vehicles = parserJson.GetChildren();
                 
                 // The "not assigned" vehicle under Id 0 is added first, every time the list is

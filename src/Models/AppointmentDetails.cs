@@ -1,5 +1,4 @@
-using FenneMex.Enum.Enum;
-using FenneMex.Services;
+using static FenneMex.Enum.Enum;
 using FenneMex.Utils;
 using System;
 using System.Globalization;

@@ -1,10 +1,8 @@
-using Syncfusion.XForms.Core;
 using Xamarin.Forms;
 using FenneMex.Interfaces;
 using FenneMex.Models;
 using FenneMex.ViewModels;
 using FenneMex.Views.Login;
-using FenneMex.DependencyServices;
 
 namespace FenneMex.Pages
 {

@@ -720,7 +720,7 @@ namespace FenneMex.ViewModels
 
             if (totalIndex != -1)
             {
-                if (eInstructor == EInstructorsType.Checked)
+                if (eInstructor == EInstructorsType.New)
                 {
                     currentSelectedInstructor.Add(totalIndex);
                 }

@@ -25,7 +25,7 @@ namespace FenneMex.Views
 
             ResourceViewSettings = new ResourceViewSettings()
             {
-                SelectionMode = SelectionMode.Multiple,
+                SelectionMode = Syncfusion.SfSchedule.XForms.SelectionMode.Multiple,
                 VisibleResourceCount = Device.Idiom == TargetIdiom.Phone ? 4 : -1
             };
 

@@ -39,9 +39,7 @@ namespace FenneMex.Views
             dayOfTheWeek.SetBinding(Label.TextProperty, "DayOfTheWeek");
 
             dayNumber = new SLabelCell();
-            // The path is "DayNumer", not DayNumber; the bound property must keep that exact name
-            // or the label stays empty.
-            dayNumber.SetBinding(Label.TextProperty, "DayNumer");
+            dayNumber.SetBinding(Label.TextProperty, "DayNumber");
             dayNumber.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
             dayNumber.FontAttributes = FontAttributes.Bold;
 

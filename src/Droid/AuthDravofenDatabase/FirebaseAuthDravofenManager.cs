@@ -7,6 +7,7 @@ using FenneMex.Interfaces;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenneMex.Droid.AuthDravofenDatabase.FirebaseAuthDravofenManager))]
 namespace FenneMex.Droid.AuthDravofenDatabase
 {
     /// <summary>

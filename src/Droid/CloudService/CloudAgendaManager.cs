@@ -2,7 +2,6 @@ using Android.Runtime;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
-using Java.Interop;
 using FenneMex.CloudService;
 using FenneMex.Exceptions;
 using FenneMex.Interfaces;
@@ -16,6 +15,7 @@ using Plugin.Calendars;
 using FenneMex.Droid.CloudService.EventListener;
 using FenneMex.Droid.CloudService;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenneMex.Droid.CloudService.CloudAgendaManager))]
 namespace FenneMex.Droid.CloudService
 {
     public class CloudAgendaManager : Java.Lang.Object, IValueEventListener, ICloudAgendaManager

@@ -1,8 +1,8 @@
 using Android.Runtime;
-using Java.Interop;
 using FenneMex.Interfaces;
 using FenneMex.Utils;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenneMex.Droid.CloudService.SCustomersExService))]
 namespace FenneMex.Droid.CloudService
 {
     /// <summary>
@@ -15,6 +15,8 @@ namespace FenneMex.Droid.CloudService
         public SCustomersExService()
         {
             _customersService = new FenneMex.Droid.it.patente.customers.IDravofenCustomersservice();
+            string url = System.Environment.GetEnvironmentVariable("CUSTOMERS_SERVICE_URL");
+            if (!string.IsNullOrEmpty(url)) { _customersService.Url = url; }
         }
         
         /// <summary>

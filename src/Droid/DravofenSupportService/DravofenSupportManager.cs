@@ -13,6 +13,7 @@ using FenneMex.Utils;
 using System.Threading.Tasks;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenneMex.Droid.DravofenSupportService.DravofenSupportManager))]
 namespace FenneMex.Droid.DravofenSupportService
 {
     //

@@ -5,6 +5,7 @@ using FenneMex.Views;
 
 using Android.Content;
 using Android.Graphics;
+using Rect = Android.Graphics.Rect;
 using Android.Runtime;
 using Android.Text;
 using Android.Util;

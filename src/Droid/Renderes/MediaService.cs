@@ -2,7 +2,6 @@ using System.IO;
 
 using Android.Content;
 using Android.Graphics;
-using Android.Media;
 
 using FenneMex.Interfaces;
 using Xamarin.Forms;

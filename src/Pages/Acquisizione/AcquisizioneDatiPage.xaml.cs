@@ -1,17 +1,12 @@
 using System;
-using FenneMex.Enum.Enum;
+using static FenneMex.Enum.Enum;
 using FenneMex.Models;
-using FenneMex.Pages.Popups;
-using FenneMex.Resx;
-using FenneMex.Services;
-using FenneMex.Services.FirebaseSession;
 using FenneMex.Utils;
 using FenneMex.ViewModels.Acquisizione;
 using FenneMex.Views.Acquisizione;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FenneMex.Views.CoreBase.DevicesInterfaces;
 using FenneMex.Views.Drawer;
 using Syncfusion.SfNavigationDrawer.XForms;
 
@@ -204,7 +199,7 @@ namespace FenneMex.Pages.Acquisizione
                                     })
                                 });
 
-                                photoView.tabBar.Continue.IsVisible = false;
+                                photoView.tabBar.Continue.IsVisible = ViewModel.IsPhotoReady;
                                 photoView.tabBar.ProgressCircle.IsVisible = false;
 
                                 // The camera opens automatically only when no photo is ready yet,
@@ -212,9 +207,9 @@ namespace FenneMex.Pages.Acquisizione
                                 if (!ViewModel.IsPhotoReady)
                                     ViewModel.InvokeCamera.Execute(null);
 
-                                // The progress circle is left visible while the photo is being
-                                // taken; it is hidden again after the upload finishes.
-                                photoView.tabBar.ProgressCircle.IsVisible = true;
+                                // The progress circle shows while the photo is being taken; the
+                                // step is built again once it is ready, with Continue in its place.
+                                photoView.tabBar.ProgressCircle.IsVisible = !ViewModel.IsPhotoReady;
                                 _navigationAcquisizioneDrawer.ContentView = photoView;
                                 Content = _navigationAcquisizioneDrawer;
                             }

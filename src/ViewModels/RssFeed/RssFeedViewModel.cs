@@ -22,7 +22,7 @@ namespace FenneMex.ViewModels.RssFeed
 
         public ICommand RefreshCommand { get; private set; }
 
-        private string url = "http://www.patente.it/upload/rss/rss2.0.xml";
+        private string url = System.Environment.GetEnvironmentVariable("RSS_FEED_URL") ?? "http://www.patente.it/upload/rss/rss2.0.xml";
 
         public RssFeedViewModel()
         {
@@ -80,7 +80,7 @@ namespace FenneMex.ViewModels.RssFeed
         /// </summary>
         public void LoadRssFeed(string url)
         {
-            if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+            if (Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 var request = WebRequest.Create(url);
                 // The callback runs after the response arrives, so Items and IsRefreshing are set

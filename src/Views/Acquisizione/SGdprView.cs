@@ -2,7 +2,6 @@ namespace FenneMex.Views.Acquisizione
 {
     using FenneMex.Utils;
     using Syncfusion.XForms.Buttons;
-    using Syncfusion.XForms.PopupLayout;
     using System;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

@@ -85,7 +85,7 @@ namespace FenneMex.Views.Acquisizione
 
             // EVENTS
             canvasView.PaintSurface += OnCanvasViewPaintSurface;
-            ((StrokeSetting)tabBar.StrokeSetting).IsVisible = true;
+            tabBar.StrokeSetting.IsVisible = true;
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace FenneMex.Views.Acquisizione
                 inProgressPaths.Clear();
                 completedPaths.Clear();
 
-                ((StrokeSetting)tabBar.StrokeSetting).IsVisible = true;
+                tabBar.StrokeSetting.IsVisible = true;
 
                 return;
             }
@@ -191,8 +191,8 @@ namespace FenneMex.Views.Acquisizione
         void OnTouchEffectAction(object sender, TouchActionEventArgs args)
         {
             // Any touch hides the stroke width setting; it reappears only after a clear.
-            if (((StrokeSetting)tabBar.StrokeSetting).IsVisible)
-                ((StrokeSetting)tabBar.StrokeSetting).IsVisible = false;
+            if (tabBar.StrokeSetting.IsVisible)
+                tabBar.StrokeSetting.IsVisible = false;
 
             switch (args.Type)
             {

@@ -2,13 +2,8 @@ using Xamarin.Forms;
 using FenneMex.Models;
 using FenneMex.ViewModels;
 using FenneMex.Utils;
-using FenneMex.Views.Helper;
 using FFImageLoading.Forms;
 using Syncfusion.XForms.Buttons;
-using FFImageLoading;
-using FenneMex.Utils.MobileDataBase;
-using FenneMex.Models.Firebase;
-using Syncfusion.SfPopupLayout.XForms;
 
 namespace FenneMex.Views.DettaglioGuida
 {

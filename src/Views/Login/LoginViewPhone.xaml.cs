@@ -108,11 +108,9 @@ namespace FenneMex.Views.Login
                                                         Command = new Command(() =>
                                                         {
                                                             // Masking is set from the old flag before the flag
-                                                            // flips. When the password is hidden (flag false),
-                                                            // IsPassword stays true for this line, then the flag
-                                                            // becomes true. When it is shown (flag true),
-                                                            // IsPassword becomes false.
-                                                            password.IsPassword = !IsPasswordVisible;
+                                                            // flips, so the first tap shows the password and the
+                                                            // next one masks it again.
+                                                            password.IsPassword = IsPasswordVisible;
                                                             IsPasswordVisible = !IsPasswordVisible;
                                                         })
                                                     }

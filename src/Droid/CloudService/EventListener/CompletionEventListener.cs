@@ -2,7 +2,6 @@ using Android.Gms.Tasks;
 using FenneMex.CloudService;
 using System;
 using Android.Runtime;
-using Java.Interop;
 
 namespace FenneMex.Droid.CloudService.EventListener
 {

@@ -1,5 +1,4 @@
 using Firebase.Database;
-using Java.Interop;
 using FenneMex.Utils;
 using System;
 

@@ -1,0 +1,156 @@
+using System;
+using System.Threading.Tasks;
+using FenneMex.Interfaces;
+using FenneMex.Pages;
+using FenneMex.SettingsService;
+using FenneMex.Utils;
+using Xamarin.Forms;
+
+namespace FenneMex.ViewModels
+{
+    /// <summary>
+    /// View model for the sign-in page: checks user and password against the customers web service,
+    /// keeps them in settings with the school's multisede id and makes the home page the root.
+    /// </summary>
+    public class LoginViewModel : BaseViewModel
+    {
+        const string CredenzialiVuoteMessage = "Inserire username e password.";
+        const string CredenzialiErrateMessage = "Username o password non corretti.";
+        const string ServizioNonDisponibileMessage = "Ci sono dei problemi nella connessione al servizio, verificare la propria connessione ad internet e se il problema persiste riprovare più tardi.";
+
+        private readonly ICustomersExService _customersService;
+
+        private string _username;
+        public const string UsernamePropertyName = "Username";
+
+        private string _password;
+        public const string PasswordPropertyName = "Password";
+
+        private Command _loginCommand;
+        private Command _startCommand;
+
+        public LoginViewModel(INavigation navigation)
+        {
+            Navigation = navigation;
+            _customersService = DependencyService.Get<ICustomersExService>();
+        }
+
+        #region Properties
+        public string Username
+        {
+            get
+            {
+                return _username;
+            }
+            set
+            {
+                _username = value;
+
+                OnPropertyChanged(UsernamePropertyName);
+            }
+        }
+
+        public string Password
+        {
+            get
+            {
+                return _password;
+            }
+            set
+            {
+                _password = value;
+
+                OnPropertyChanged(PasswordPropertyName);
+            }
+        }
+        #endregion
+
+        public Command LoginCommand
+            => _loginCommand ?? (_loginCommand = new Command(() => ExecuteLoginCommand()));
+
+        /// <summary>
+        /// Shows the stored credentials in the fields and, when both are there, signs in with them.
+        /// </summary>
+        public Command StartCommand
+            => _startCommand ?? (_startCommand = new Command(() => ExecuteStartCommand()));
+
+        void ExecuteStartCommand()
+        {
+            Username = SettingsService.GetString(LocalSettingsService.UsernameKey);
+            Password = SettingsService.GetString(LocalSettingsService.PasswordKey);
+
+            if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(Password))
+            {
+                ExecuteLoginCommand();
+            }
+        }
+
+        /// <summary>
+        /// IsBusy stops a second sign-in while the service is still answering. The service call
+        /// blocks, so it runs off the UI thread; its answer is handled back on the UI thread.
+        /// </summary>
+        async void ExecuteLoginCommand()
+        {
+            if (IsBusy)
+            {
+                return;
+            }
+
+            var credentials = new Credentials { Username = Username, Password = Password };
+            if (credentials.UsernamePasswordEmpty)
+            {
+                DisplayErrorAlert(CredenzialiVuoteMessage);
+                return;
+            }
+
+            IsBusy = true;
+
+            SchoolIds schoolIds;
+            try
+            {
+                schoolIds = await Task.Run(() => _customersService.LoginCustomerMulti(credentials));
+            }
+            catch (Exception)
+            {
+                // No answer from the service: null tells it apart from refused credentials.
+                schoolIds = null;
+            }
+
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                if (schoolIds == null)
+                {
+                    DisplayErrorAlert(ServizioNonDisponibileMessage);
+                }
+                else if (!schoolIds.Success())
+                {
+                    DisplayErrorAlert(CredenzialiErrateMessage);
+                }
+                else
+                {
+                    SaveCredentials(credentials, schoolIds);
+                    await OpenMainPage();
+                }
+
+                IsBusy = false;
+            });
+        }
+
+        void SaveCredentials(Credentials credentials, SchoolIds schoolIds)
+        {
+            SettingsService.SetString(LocalSettingsService.UsernameKey, credentials.Username);
+            SettingsService.SetString(LocalSettingsService.PasswordKey, credentials.Password);
+            SettingsService.SetString(LocalSettingsService.MultisedeIdKey, schoolIds.IDMulti);
+        }
+
+        /// <summary>
+        /// The home page goes in below the login page, which is then popped, so the home page
+        /// becomes the root and back does not return to the login.
+        /// </summary>
+        async Task OpenMainPage()
+        {
+            Navigation.InsertPageBefore(new MainPage(), Navigation.NavigationStack[0]);
+            await Navigation.PopToRootAsync(false);
+        }
+    }
+}
