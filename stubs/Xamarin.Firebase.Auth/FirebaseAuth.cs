@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Firebase.Auth (com.google.firebase.auth.FirebaseAuth): custom-token sign-in, plain — any
-// non-empty token signs in, an empty one is rejected as by the real SDK.
+// Stand-in for Xamarin.Firebase.Auth (com.google.firebase.auth.FirebaseAuth): custom-token sign-in (any non-empty token
+// signs in, an empty one is rejected as by the real SDK); signing out cancels the app's database listeners.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -18,6 +18,13 @@ namespace Firebase.Auth
     {
         static readonly Dictionary<FirebaseApp, FirebaseAuth> Instances = new Dictionary<FirebaseApp, FirebaseAuth>();
 
+        readonly FirebaseApp _app;
+
+        FirebaseAuth(FirebaseApp app)
+        {
+            _app = app;
+        }
+
         public FirebaseUser CurrentUser { get; private set; }
 
         public static FirebaseAuth GetInstance(FirebaseApp app)
@@ -26,7 +33,7 @@ namespace Firebase.Auth
             {
                 if (!Instances.TryGetValue(app, out FirebaseAuth auth))
                 {
-                    auth = new FirebaseAuth();
+                    auth = new FirebaseAuth(app);
                     Instances.Add(app, auth);
                 }
                 return auth;
@@ -46,6 +53,7 @@ namespace Firebase.Auth
         public void SignOut()
         {
             CurrentUser = null;
+            Database.CloudStore.SignedOut(_app);
         }
 
         sealed class AuthResult : Java.Lang.Object, IAuthResult

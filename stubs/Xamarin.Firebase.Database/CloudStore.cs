@@ -1,5 +1,6 @@
 // Stand-in for the Firebase Realtime Database service behind Xamarin.Firebase.Database: one in-memory JSON tree per
-// database URL, value/single-value listener registrations, writes that notify listeners on the UI thread.
+// database URL, value/single-value listener registrations (cancelled when their app signs out, as rules requiring a
+// signed-in user do), writes that notify listeners on the UI thread.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -135,12 +136,36 @@ namespace Firebase.Database
                     bool sameQuery = query is DatabaseReference
                         ? registration.Query.Path.SequenceEqual(query.Path)
                         : registration.Query.Spec == query.Spec;
-                    if (sameQuery && ReferenceEquals(registration.Listener, listener))
+                    if (sameQuery && registration.Query.App == query.App && ReferenceEquals(registration.Listener, listener))
                     {
                         registration.Active = false;
                         tree.Registrations.Remove(registration);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The app signed out: the rules no longer let it read, so each of its listeners is removed and told OnCancelled.
+        /// </summary>
+        internal static void SignedOut(FirebaseApp app)
+        {
+            var cancelled = new List<Registration>();
+            lock (Gate)
+            {
+                foreach (CloudTree tree in _trees.Values)
+                {
+                    foreach (Registration registration in tree.Registrations.Where(r => r.Query.App == app).ToList())
+                    {
+                        registration.Active = false;
+                        tree.Registrations.Remove(registration);
+                        cancelled.Add(registration);
+                    }
+                }
+            }
+            foreach (Registration registration in cancelled)
+            {
+                Device.BeginInvokeOnMainThread(() => registration.Listener.OnCancelled(new DatabaseError()));
             }
         }
 

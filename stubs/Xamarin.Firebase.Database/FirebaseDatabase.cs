@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Firebase.Database (com.google.firebase.database): FirebaseDatabase, references, queries,
-// snapshots and listeners over the in-memory trees of CloudStore.
+// Stand-in for Xamarin.Firebase.Database (com.google.firebase.database): FirebaseDatabase (one per app), references,
+// queries, snapshots and listeners over the in-memory trees of CloudStore.
 using System.Collections.Generic;
 using System.Linq;
 using Android.Gms.Tasks;
@@ -29,31 +29,32 @@ namespace Firebase.Database
 
     public class FirebaseDatabase : Java.Lang.Object
     {
-        static readonly Dictionary<string, FirebaseDatabase> Instances = new Dictionary<string, FirebaseDatabase>();
+        static readonly Dictionary<FirebaseApp, FirebaseDatabase> Instances = new Dictionary<FirebaseApp, FirebaseDatabase>();
 
+        readonly FirebaseApp _app;
         readonly string _url;
 
-        FirebaseDatabase(string url)
+        FirebaseDatabase(FirebaseApp app, string url)
         {
+            _app = app;
             _url = url;
         }
 
-        /// <summary>The database at the app's database URL (one per URL).</summary>
+        /// <summary>The app's database (one per app; apps on the same URL share its tree).</summary>
         public static FirebaseDatabase GetInstance(FirebaseApp app)
         {
-            string url = CloudStore.NormalizeUrl(app.Options.DatabaseUrl);
             lock (Instances)
             {
-                if (!Instances.TryGetValue(url, out FirebaseDatabase database))
+                if (!Instances.TryGetValue(app, out FirebaseDatabase database))
                 {
-                    database = new FirebaseDatabase(url);
-                    Instances.Add(url, database);
+                    database = new FirebaseDatabase(app, CloudStore.NormalizeUrl(app.Options.DatabaseUrl));
+                    Instances.Add(app, database);
                 }
                 return database;
             }
         }
 
-        public DatabaseReference Reference => new DatabaseReference(_url, new string[0]);
+        public DatabaseReference Reference => new DatabaseReference(_app, _url, new string[0]);
 
         /// <summary>host side: the cloud's content; top-level keys are database URLs. Drops listeners of an earlier boot.</summary>
         public static void LoadCloud(string json)
@@ -89,14 +90,16 @@ namespace Firebase.Database
 
     public class Query : Java.Lang.Object
     {
+        internal readonly FirebaseApp App;
         internal readonly string Url;
         internal readonly string[] Path;
         readonly string _orderBy;
         readonly JToken _start;
         readonly JToken _end;
 
-        internal Query(string url, string[] path, string orderBy = null, JToken start = null, JToken end = null)
+        internal Query(FirebaseApp app, string url, string[] path, string orderBy = null, JToken start = null, JToken end = null)
         {
+            App = app;
             Url = url;
             Path = path;
             _orderBy = orderBy;
@@ -109,19 +112,19 @@ namespace Firebase.Database
         internal string Spec =>
             Url + "/" + string.Join("/", Path) + "|" + _orderBy + "|" + _start?.ToString(Formatting.None) + "|" + _end?.ToString(Formatting.None);
 
-        public Query OrderByChild(string path) => new Query(Url, Path, path, _start, _end);
+        public Query OrderByChild(string path) => new Query(App, Url, Path, path, _start, _end);
 
-        public Query StartAt(double value) => new Query(Url, Path, _orderBy, new JValue(value), _end);
+        public Query StartAt(double value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
 
-        public Query StartAt(string value) => new Query(Url, Path, _orderBy, new JValue(value), _end);
+        public Query StartAt(string value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
 
-        public Query StartAt(bool value) => new Query(Url, Path, _orderBy, new JValue(value), _end);
+        public Query StartAt(bool value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
 
-        public Query EndAt(double value) => new Query(Url, Path, _orderBy, _start, new JValue(value));
+        public Query EndAt(double value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
 
-        public Query EndAt(string value) => new Query(Url, Path, _orderBy, _start, new JValue(value));
+        public Query EndAt(string value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
 
-        public Query EndAt(bool value) => new Query(Url, Path, _orderBy, _start, new JValue(value));
+        public Query EndAt(bool value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
 
         public Query EqualTo(double value) => StartAt(value).EndAt(value);
 
@@ -181,14 +184,14 @@ namespace Firebase.Database
 
     public class DatabaseReference : Query
     {
-        internal DatabaseReference(string url, string[] path) : base(url, path)
+        internal DatabaseReference(FirebaseApp app, string url, string[] path) : base(app, url, path)
         {
         }
 
         public string Key => Path.Length == 0 ? null : Path[Path.Length - 1];
 
         public DatabaseReference Child(string pathString) =>
-            new DatabaseReference(Url, Path.Concat(CloudStore.SplitPath(pathString)).ToArray());
+            new DatabaseReference(App, Url, Path.Concat(CloudStore.SplitPath(pathString)).ToArray());
 
         public Task SetValue(Java.Lang.Object value) => Write(new[] { Entry(Path, value) });
 
