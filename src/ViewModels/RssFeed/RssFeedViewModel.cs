@@ -94,6 +94,9 @@ namespace FenneMex.ViewModels.RssFeed
                     // named in the downloaded feed.
                     rss.XmlResolver = null;
                     var sr = new System.IO.StreamReader(req.GetResponseStream()).ReadToEnd();
+                    // Closing the response gives its connection back; an open one holds one of the
+                    // few connections allowed to the host, and later requests to it wait for ever.
+                    req.Close();
 
                     rss.LoadXml(sr);
                     // This matches every "item" element at any depth, in document order; a feed
