@@ -32,6 +32,12 @@ namespace FenneMex.ViewModels
         /// </summary>
         private bool _ascoltoInfoAutoscuola;
 
+        /// <summary>
+        /// True once the school information was asked on this connection: the manager's listener on
+        /// the cloud stays and reports every change, so asking again would add one more.
+        /// </summary>
+        private bool _infoAutoscuolaRichiesta;
+
         public MainViewModel(INavigation navigation, ILocalSettingsService settingsService)
         {
             Navigation = navigation;
@@ -129,7 +135,7 @@ namespace FenneMex.ViewModels
                 // The page appeared before the connection: its school information is asked now.
                 if (connesso && _ascoltoInfoAutoscuola)
                 {
-                    CrossAgendaManager.Current.GetDriverShoolInformation();
+                    RichiediInfoAutoscuola();
                 }
                 IsConnectToCloudService = connesso;
             });
@@ -227,6 +233,15 @@ namespace FenneMex.ViewModels
             // Before the connection there is no session to ask: the connection asks once it is made.
             if (IsConnectToCloudService)
             {
+                RichiediInfoAutoscuola();
+            }
+        }
+
+        private void RichiediInfoAutoscuola()
+        {
+            if (!_infoAutoscuolaRichiesta)
+            {
+                _infoAutoscuolaRichiesta = true;
                 CrossAgendaManager.Current.GetDriverShoolInformation();
             }
         }
