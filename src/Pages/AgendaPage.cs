@@ -36,9 +36,6 @@ namespace FenneMex.Pages
                 //Binding Context binded to the View
                 BindingContext = new AgendaViewModel(Navigation, new LocalSettingsService());
 
-                //Viene caricata l'agenda istruttore
-                ViewModel.ConnectAgendaCommand.Execute(null);
-
                 // The drawer is not shown until AgendaIsVisible changes. Until then Content is the
                 // loading layout set at the end of the constructor.
                 agendaNavigationDrawer = new SfNavigationDrawer();
@@ -195,6 +192,9 @@ namespace FenneMex.Pages
 
                 // Shown first. Content switches to the drawer once AgendaIsVisible is raised.
                 Content = LoadingLayout("Sincronizzazione in corso...");
+
+                //Viene caricata l'agenda istruttore
+                ViewModel.ConnectAgendaCommand.Execute(null);
             }
         }
         

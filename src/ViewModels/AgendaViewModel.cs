@@ -278,8 +278,8 @@ namespace FenneMex.ViewModels
 
         private List<DateTime> vistaCorrente;
         /// <summary>
-        /// Called when the calendar scrolls; fetches the week beyond the visible range in the
-        /// scroll direction unless it is already in the reservation cache.
+        /// Called when the calendar scrolls; fetches the week now shown unless it is already in the
+        /// reservation cache.
         /// </summary>
         internal void VisibleDatesChanged(List<DateTime> visibleDates)
         {
@@ -308,11 +308,11 @@ namespace FenneMex.ViewModels
             DateTime baseDateToSearch;
             if (bIsPosticipata)
             {
-                baseDateToSearch = SDateParser.GetDomenicaDellaSettimanaSuccessiva(visibleDates[0].Date);
+                baseDateToSearch = SDateParser.GetDomenicaDellaData(visibleDates[0].Date);
             }
             else
             {
-                baseDateToSearch = SDateParser.GetLunediDellaSettimanaPrecedente(visibleDates[0].Date);
+                baseDateToSearch = SDateParser.GetLunediDellaData(visibleDates[0].Date);
             }
 
             if (BaseViewModel.CurrentAgenda.sCacheReservations.IsCached(baseDateToSearch))
@@ -456,7 +456,8 @@ namespace FenneMex.ViewModels
 
                 if (NoSchoolAvailable)
                 {
-                    IsRunning = false;
+                    AgendaIsVisible = false;
+                    IsLoading = false;
                     return;
                 }
 

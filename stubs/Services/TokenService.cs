@@ -25,7 +25,8 @@ namespace ServicesStandIn
             {
                 return Error(403, "service key refused");
             }
-            if (string.IsNullOrEmpty(multisede) || !users.Exists(u => u.IDMulti == multisede))
+            // A customer without a school site (empty IDMulti) is signed in too: the app then says it has no school.
+            if (!string.IsNullOrEmpty(multisede) && !users.Exists(u => u.IDMulti == multisede))
             {
                 return Error(403, "unknown school: " + multisede);
             }
