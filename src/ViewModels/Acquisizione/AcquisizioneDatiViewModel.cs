@@ -419,8 +419,8 @@ namespace FenneMex.ViewModels.Acquisizione
         #region Firma
         /// <summary>
         /// With a guardian the pad is used twice: isCandidateSignatureWithTutore marks the
-        /// candidate's signature, after which the device goes to the guardian; the next save is the
-        /// guardian's and ends the step.
+        /// candidate's signature (the page told when the step opened to hand the device over after
+        /// it); the next save is the guardian's and ends the step.
         /// </summary>
         public async Task SaveSignature(Stream signature, bool isCandidateSignatureWithTutore)
         {
@@ -434,7 +434,6 @@ namespace FenneMex.ViewModels.Acquisizione
             if (isCandidateSignatureWithTutore)
             {
                 _datiAcquisiti.Signature = firma;
-                ShowAlertDeviceToTutore();
                 return;
             }
 
