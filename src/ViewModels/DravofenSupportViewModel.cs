@@ -79,6 +79,7 @@ namespace FenneMex.ViewModels
 
             if (eventArgs == null || eventArgs._listaSegnalazioni == null)
             {
+                _totaleSegnalazioni = 0;
                 IsLoading = false;
                 return;
             }
