@@ -81,9 +81,8 @@ namespace FenneMex.ViewModels
                         return;
                     }
 
-                    // Any type other than Auth or Unknown ends without an error and leaves the
-                    // scanner turned off.
-                    if (sQrCode.Type == EQrCodeType.Unknown)
+                    // Any type other than Auth is not recognised by this app.
+                    if (sQrCode.Type != EQrCodeType.Auth)
                     {
                         throw new SQrCodeException("Codice non riconosciuto.");
                     }
