@@ -19,6 +19,7 @@ using Rg.Plugins.Popup.Services;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Syncfusion.SfSchedule.XForms;
+using Syncfusion.SfNavigationDrawer.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -547,9 +548,15 @@ namespace DeviceStandIn
                     return;
                 case "slide":
                     ScreenItem slid = Item(words);
+                    if (!(slid.Target is Slider) && slid.CellContext?.owner is ListView pulled)
+                    {
+                        // A finger pulling the list down from an item: the list's pull to refresh.
+                        ui.Invoke(() => PullToRefresh(pulled));
+                        return;
+                    }
                     if (!(slid.Target is Slider slider) || !double.TryParse(Rest(words, "VALUE"), NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                     {
-                        throw new UsageException("slide N VALUE needs a slider and a number");
+                        throw new UsageException("slide N VALUE needs a slider and a number (or an item of a list: pulls it to refresh)");
                     }
                     ui.Invoke(() => slider.SetValueFromRenderer(Slider.ValueProperty, Math.Max(slider.Minimum, Math.Min(slider.Maximum, value))));
                     return;
@@ -659,6 +666,9 @@ namespace DeviceStandIn
                 case PopupBackground background:
                     background.Popup.SendBackgroundClick();
                     return;
+                case SfNavigationDrawer drawer:
+                    drawer.IsOpen = false;
+                    return;
             }
             if (item.GestureOwner != null)
             {
@@ -689,6 +699,17 @@ namespace DeviceStandIn
                 return;
             }
             Note("nothing happens on that tap");
+        }
+
+        /// <summary>As the Android list renderer's swipe-to-refresh layout: enabled only while the list allows it.</summary>
+        void PullToRefresh(ListView list)
+        {
+            if (!list.IsPullToRefreshEnabled || !((IListViewController)list).RefreshAllowed || list.IsRefreshing)
+            {
+                Note("the list does not refresh");
+                return;
+            }
+            ((IListViewController)list).SendRefreshing();
         }
 
         void Type(ScreenItem item, string text)

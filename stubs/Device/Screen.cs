@@ -167,12 +167,17 @@ namespace DeviceStandIn
                     {
                         Add("image " + Source(image.Source) + " (tappable)", image, context);
                     }
+                    else if (image is FFImageLoading.Forms.CachedImage)
+                    {
+                        // A cached image is content (a picture loaded from the net), not an icon.
+                        Add("image " + Source(image.Source), image, context);
+                    }
                     return;
                 case ZXingScannerView scanner:
                     Add("camera preview" + (scanner.IsScanning ? " (scanning)" : string.Empty), scanner, context);
                     return;
                 case SKCanvasView canvas:
-                    Add("canvas " + (int)canvas.Width + "x" + (int)canvas.Height + (canvas.Effects.Count > 0 ? " (draw here)" : string.Empty), canvas, context);
+                    Add("canvas " + (int)canvas.Width + "x" + (int)canvas.Height + Ink(canvas.LastSnapshot) + (canvas.Effects.Count > 0 ? " (draw here)" : string.Empty), canvas, context);
                     return;
                 case SfSchedule schedule:
                     ReadSchedule(schedule, context);
@@ -190,6 +195,8 @@ namespace DeviceStandIn
                         {
                             Read(drawer.DefaultDrawerSettings.DrawerContentView, context);
                         }
+                        // Tapping the content beside the open drawer closes it.
+                        Add("outside the drawer", drawer, context);
                     }
                     else if (drawer.ContentView != null)
                     {
@@ -216,6 +223,36 @@ namespace DeviceStandIn
             }
         }
 
+        /// <summary>Where the last paint put ink: the pixels (in canvas pixels) differing from the top left one.</summary>
+        static string Ink(SkiaSharp.SKImage picture)
+        {
+            if (picture == null)
+            {
+                return string.Empty;
+            }
+            using (SkiaSharp.SKBitmap bitmap = SkiaSharp.SKBitmap.FromImage(picture))
+            {
+                int width = bitmap.Width, height = bitmap.Height, stride = bitmap.RowBytes / 4;
+                var pixels = new int[stride * height];
+                System.Runtime.InteropServices.Marshal.Copy(bitmap.GetPixels(), pixels, 0, pixels.Length);
+                int left = width, top = height, right = -1, bottom = -1;
+                for (int y = 0; y < height; y++)
+                {
+                    for (int x = 0; x < width; x++)
+                    {
+                        if (pixels[y * stride + x] != pixels[0])
+                        {
+                            left = Math.Min(left, x);
+                            right = Math.Max(right, x);
+                            top = Math.Min(top, y);
+                            bottom = Math.Max(bottom, y);
+                        }
+                    }
+                }
+                return right < 0 ? ", no ink" : string.Format(", ink x {0}..{1} y {2}..{3} ({4}x{5} px)", left, right, top, bottom, right - left + 1, bottom - top + 1);
+            }
+        }
+
         static string LabelText(Label label) =>
             (label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text) ?? string.Empty;
 
@@ -238,6 +275,11 @@ namespace DeviceStandIn
 
         void ReadCell(Cell cell, Context context)
         {
+            if (cell.Height == 0)
+            {
+                // A row of height 0 takes no space: nothing of it is seen.
+                return;
+            }
             int before = items.Count;
             switch (cell)
             {
@@ -287,6 +329,10 @@ namespace DeviceStandIn
 
         void ReadList(ListView list, Context context)
         {
+            if (list.IsRefreshing)
+            {
+                Line("     " + context.Indent + "(refreshing)");
+            }
             var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
             if (list.IsGroupingEnabled)
             {
@@ -319,7 +365,7 @@ namespace DeviceStandIn
                 foreach (ScheduleResource resource in schedule.ScheduleResources.OfType<ScheduleResource>())
                 {
                     bool selected = schedule.SelectedResources != null && schedule.SelectedResources.Contains(resource);
-                    Add((selected ? "[x] " : "[ ] ") + "resource " + Quote(resource.Name), resource, context).Owner = schedule;
+                    Add((selected ? "[x] " : "[ ] ") + "resource " + Quote(resource.Name) + Colour(resource.Color), resource, context).Owner = schedule;
                 }
             }
             var appointments = schedule.VisibleAppointments;
@@ -332,15 +378,20 @@ namespace DeviceStandIn
                 {
                     string shownText = appointment.Subject;
                     View custom = schedule.AppointmentView(appointment);
+                    Color colour = appointment.Color;
                     if (custom != null)
                     {
+                        colour = custom.BackgroundColor.IsDefault ? colour : custom.BackgroundColor;
                         var inner = new ScreenReader();
                         inner.Read(custom, new Context { Enabled = true, Indent = string.Empty });
                         shownText = string.Join(" | ", inner.Items.Select(i => i.Target).OfType<Label>().Select(l => LabelText(l).Trim()).Where(t => !string.IsNullOrEmpty(t)));
                     }
-                    Add("  appointment " + appointment.StartTime.ToString("HH:mm") + "-" + appointment.EndTime.ToString("HH:mm") + " " + Quote(shownText), appointment, context).Owner = schedule;
+                    Add("  appointment " + appointment.StartTime.ToString("HH:mm") + "-" + appointment.EndTime.ToString("HH:mm") + " " + Quote(shownText) + Colour(colour), appointment, context).Owner = schedule;
                 }
             }
         }
+
+        static string Colour(Color colour) => colour.IsDefault ? string.Empty
+            : string.Format(" #{0:X2}{1:X2}{2:X2}", (int)(colour.R * 255), (int)(colour.G * 255), (int)(colour.B * 255));
     }
 }
