@@ -1,7 +1,9 @@
 using System;
+using System.Security.Cryptography;
 using System.Threading.Tasks;
 using FenneMex.Interfaces;
 using FenneMex.Pages;
+using FenneMex.Security;
 using FenneMex.SettingsService;
 using FenneMex.Utils;
 using Xamarin.Forms;
@@ -108,7 +110,7 @@ namespace FenneMex.ViewModels
             SchoolIds schoolIds;
             try
             {
-                schoolIds = await Task.Run(() => _customersService.LoginCustomerMulti(credentials));
+                schoolIds = await Task.Run(() => LoginCustomer(credentials));
             }
             catch (Exception)
             {
@@ -134,6 +136,22 @@ namespace FenneMex.ViewModels
 
                 IsBusy = false;
             });
+        }
+
+        /// <summary>
+        /// The service checks the password by its MD5 hash; only then the multi login gives the
+        /// school. Refused credentials give IDCustomer 0.
+        /// </summary>
+        SchoolIds LoginCustomer(Credentials credentials)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                if (_customersService.LoginCustomerMD5(credentials.Username, SMD5.GetMd5Hash(md5, credentials.Password)) == 0)
+                {
+                    return new SchoolIds();
+                }
+            }
+            return _customersService.LoginCustomerMulti(credentials);
         }
 
         void SaveCredentials(Credentials credentials, SchoolIds schoolIds)
