@@ -7,8 +7,5 @@ namespace FenneMex.Interfaces
     /// </summary>
     public class ReservationEventArgs : EventArgs
     {
-        public ReservationEventArgs()
-        {
-        }
     }
 }

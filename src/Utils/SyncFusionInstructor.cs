@@ -10,10 +10,6 @@ namespace FenneMex.Utils
     /// </summary>
     public class SyncFusionInstructor : Instructor
     {
-        public SyncFusionInstructor()
-        {
-        }
-
         public ScheduleResource AsScheduleResource()
         {
             return new ScheduleResource()

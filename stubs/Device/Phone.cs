@@ -89,18 +89,13 @@ namespace DeviceStandIn
         }
 
         /// <summary>Starts the app on a new phone with the exe's options (--tablet, --cloud FILE, --data DIR).</summary>
-        public static Phone Boot(params string[] args) => new Phone(args ?? new string[0]);
-
-        public static Phone Boot(PhoneOptions options) => new Phone((options ?? new PhoneOptions()).ToArgs());
+        public static Phone Boot(PhoneOptions options) => new Phone(options.ToArgs());
 
         /// <summary>The screen once the app has started.</summary>
         public string BootScreen { get; }
 
         /// <summary>The screen printed by the last command (or the boot).</summary>
         public string LastScreen { get; private set; }
-
-        /// <summary>True once the app is closed (back on its first page, quit, or a crash).</summary>
-        public bool IsClosed => LastScreen.Contains("--- the app is closed ---");
 
         /// <summary>Runs one command (as typed to the exe), waits until the app is idle and returns the new screen.</summary>
         public string Send(string command)
@@ -117,9 +112,6 @@ namespace DeviceStandIn
             LastScreen = Read();
             return LastScreen;
         }
-
-        /// <summary>The screen now.</summary>
-        public string Screen() => Send("screen");
 
         /// <summary>The number of the first element on the last screen whose line contains the text, or -1.</summary>
         public int Find(string text)

@@ -645,15 +645,6 @@ namespace DeviceStandIn
                     ((IButtonController)imageButton).SendReleased();
                     ((IButtonController)imageButton).SendClicked();
                     return;
-                case Switch toggle:
-                    toggle.SetValueFromRenderer(Switch.IsToggledProperty, !toggle.IsToggled);
-                    return;
-                case CheckBox checkBox:
-                    checkBox.SetValueFromRenderer(CheckBox.IsCheckedProperty, !checkBox.IsChecked);
-                    return;
-                case SwitchCell switchCell:
-                    switchCell.On = !switchCell.On;
-                    return;
                 case ScheduleAppointment appointment:
                     ((SfSchedule)item.Owner).RaiseCellDoubleTapped(appointment);
                     return;
@@ -683,14 +674,7 @@ namespace DeviceStandIn
                 var (owner, group, index, cell) = item.CellContext.Value;
                 if (owner is ListView list)
                 {
-                    if (list.IsGroupingEnabled)
-                    {
-                        list.NotifyRowTapped(group, index, cell);
-                    }
-                    else
-                    {
-                        ((IListViewController)list).NotifyRowTapped(index, cell);
-                    }
+                    ((IListViewController)list).NotifyRowTapped(index, cell);
                 }
                 else if (owner is TableView table)
                 {
@@ -719,12 +703,6 @@ namespace DeviceStandIn
                 case Entry entry:
                     entry.SetValueFromRenderer(Entry.TextProperty, text);
                     return;
-                case Editor editor:
-                    editor.SetValueFromRenderer(Editor.TextProperty, text);
-                    return;
-                case EntryCell entryCell:
-                    entryCell.Text = text;
-                    return;
                 default:
                     Note("that element takes no text");
                     return;
@@ -737,12 +715,6 @@ namespace DeviceStandIn
             {
                 case Entry entry:
                     ((IEntryController)entry).SendCompleted();
-                    return;
-                case Editor editor:
-                    ((IEditorController)editor).SendCompleted();
-                    return;
-                case EntryCell entryCell:
-                    ((IEntryCellController)entryCell).SendCompleted();
                     return;
                 default:
                     Note("that element takes no text");

@@ -1,7 +1,6 @@
 // Part of the device stand-in (plays the Android phone and the Forms renderer): reads what the page on top shows
 // as numbered text lines, and remembers for each number the element the user can act on.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -109,9 +108,6 @@ namespace DeviceStandIn
                 case SfRadioButton radio:
                     Add((radio.IsChecked == true ? "(o) " : "( ) ") + "radio " + Quote(radio.Text), radio, context);
                     return;
-                case SfCheckBox check:
-                    Add((check.IsChecked == true ? "[x] " : "[ ] ") + "check " + Quote(check.Text), check, context);
-                    return;
                 case Button button:
                     Add("button " + Quote(button.Text) + Id(button), button, context);
                     return;
@@ -129,9 +125,6 @@ namespace DeviceStandIn
                     string shown = entry.IsPassword ? new string('*', (entry.Text ?? string.Empty).Length) : entry.Text;
                     Add("entry" + Id(entry) + " " + Quote(shown) + (string.IsNullOrEmpty(entry.Text) && !string.IsNullOrEmpty(entry.Placeholder) ? " (" + entry.Placeholder + ")" : string.Empty), entry, context);
                     return;
-                case Editor editor:
-                    Add("editor" + Id(editor) + " " + Quote(editor.Text), editor, context);
-                    return;
                 case Picker picker:
                     var choices = new List<string>();
                     for (int i = 0; i < picker.Items.Count; i++)
@@ -145,12 +138,6 @@ namespace DeviceStandIn
                     return;
                 case Slider slider:
                     Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "slider {0} ({1}..{2})", slider.Value, slider.Minimum, slider.Maximum), slider, context);
-                    return;
-                case Switch toggle:
-                    Add("switch " + (toggle.IsToggled ? "on" : "off"), toggle, context);
-                    return;
-                case CheckBox checkBox:
-                    Add((checkBox.IsChecked ? "[x]" : "[ ]") + " check", checkBox, context);
                     return;
                 case WebView web:
                     string source = web.Source is HtmlWebViewSource html ? "\n" + html.Html : web.Source is UrlWebViewSource url ? url.Url : string.Empty;
@@ -283,12 +270,6 @@ namespace DeviceStandIn
             int before = items.Count;
             switch (cell)
             {
-                case EntryCell entryCell:
-                    Add("entry cell " + Quote(entryCell.Label) + " " + Quote(entryCell.Text), entryCell, context);
-                    return;
-                case SwitchCell switchCell:
-                    Add("switch cell " + Quote(switchCell.Text) + " " + (switchCell.On ? "on" : "off"), switchCell, context);
-                    return;
                 case TextCell textCell:
                     Add("cell " + Quote(textCell.Text) + (string.IsNullOrEmpty(textCell.Detail) ? string.Empty : " " + Quote(textCell.Detail)), textCell, context);
                     return;
@@ -334,21 +315,6 @@ namespace DeviceStandIn
                 Line("     " + context.Indent + "(refreshing)");
             }
             var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-            if (list.IsGroupingEnabled)
-            {
-                for (int group = 0; group < templated.Count; group++)
-                {
-                    var groupItems = templated.GetGroup(group);
-                    Line("     " + context.Indent + "-- " + groupItems.Name + " --");
-                    for (int index = 0; index < groupItems.Count; index++)
-                    {
-                        Context cellContext = context;
-                        cellContext.Cell = (list, group, index, groupItems[index]);
-                        ReadCell(groupItems[index], cellContext);
-                    }
-                }
-                return;
-            }
             for (int index = 0; index < templated.Count; index++)
             {
                 Context cellContext = context;

@@ -31,19 +31,12 @@ namespace Android.Content.PM
         Unspecified = -1,
         Landscape = 0,
         Portrait = 1,
-        User = 2,
-        Behind = 3,
-        Sensor = 4,
-        Nosensor = 5,
         SensorLandscape = 6,
         SensorPortrait = 7,
         ReverseLandscape = 8,
         ReversePortrait = 9,
-        FullSensor = 10,
         UserLandscape = 11,
-        UserPortrait = 12,
-        FullUser = 13,
-        Locked = 14
+        UserPortrait = 12
     }
 }
 
@@ -63,7 +56,6 @@ namespace Android.Util
 
     public enum ComplexUnitType
     {
-        Px = 0,
         Dip = 1,
         Sp = 2
     }

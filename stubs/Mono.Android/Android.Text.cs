@@ -23,9 +23,7 @@ namespace Android.Text
 
         public enum Alignment
         {
-            AlignNormal,
-            AlignOpposite,
-            AlignCenter
+            AlignNormal
         }
     }
 

@@ -10,7 +10,6 @@ namespace Android.Views
         Up = 1,
         Move = 2,
         Cancel = 3,
-        Outside = 4,
         PointerDown = 5,
         PointerUp = 6,
         Mask = 255
@@ -26,16 +25,10 @@ namespace Android.Views
     {
         readonly List<(int id, float x, float y)> _pointers = new List<(int, float, float)>();
 
-        MotionEvent(long downTime, long eventTime, MotionEventActions action)
+        MotionEvent(MotionEventActions action)
         {
-            DownTime = downTime;
-            EventTime = eventTime;
             Action = action;
         }
-
-        public long DownTime { get; }
-
-        public long EventTime { get; }
 
         public MotionEventActions Action { get; }
 
@@ -52,14 +45,10 @@ namespace Android.Views
 
         public float GetY(int pointerIndex) => _pointers[pointerIndex].y;
 
-        public float GetX() => GetX(0);
-
-        public float GetY() => GetY(0);
-
         /// <summary>A one-finger event (pointer id 0) at (x, y) pixels.</summary>
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, MetaKeyStates metaState)
         {
-            var e = new MotionEvent(downTime, eventTime, action);
+            var e = new MotionEvent(action);
             e._pointers.Add((0, x, y));
             return e;
         }

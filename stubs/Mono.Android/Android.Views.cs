@@ -15,18 +15,13 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8
     }
 
     public enum TextDirection
     {
         Inherit = 0,
-        FirstStrong = 1,
-        AnyRtl = 2,
-        Ltr = 3,
-        Rtl = 4,
-        Locale = 5
+        Rtl = 4
     }
 
     public class View : Java.Lang.Object
@@ -54,13 +49,13 @@ namespace Android.Views
 
         public int Height => Bottom - Top;
 
-        public int PaddingLeft { get; private set; }
+        public int PaddingLeft { get; }
 
-        public int PaddingTop { get; private set; }
+        public int PaddingTop { get; }
 
-        public int PaddingRight { get; private set; }
+        public int PaddingRight { get; }
 
-        public int PaddingBottom { get; private set; }
+        public int PaddingBottom { get; }
 
         public virtual TextDirection TextDirection { get; set; } = TextDirection.Inherit;
 
@@ -75,14 +70,6 @@ namespace Android.Views
                     OnVisibilityChanged(this, value);
                 }
             }
-        }
-
-        public void SetPadding(int left, int top, int right, int bottom)
-        {
-            PaddingLeft = left;
-            PaddingTop = top;
-            PaddingRight = right;
-            PaddingBottom = bottom;
         }
 
         /// <summary>Places the view (in pixels, relative to its parent) and lets it lay out its content.</summary>
@@ -111,7 +98,7 @@ namespace Android.Views
 
         public event System.EventHandler<TouchEventArgs> Touch;
 
-        /// <summary>Delivers a touch event to the view: its Touch handlers first, then OnTouchEvent.</summary>
+        /// <summary>Delivers a touch event to the view's Touch handlers; true when one of them handled it.</summary>
         public virtual bool DispatchTouchEvent(MotionEvent e)
         {
             if (Touch != null)
@@ -123,11 +110,6 @@ namespace Android.Views
                     return true;
                 }
             }
-            return OnTouchEvent(e);
-        }
-
-        public virtual bool OnTouchEvent(MotionEvent e)
-        {
             return false;
         }
 
@@ -177,8 +159,7 @@ namespace Android.Views
     [System.Flags]
     public enum WindowManagerFlags
     {
-        KeepScreenOn = 128,
-        Fullscreen = 1024
+        KeepScreenOn = 128
     }
 
     public class WindowManagerLayoutParams : Java.Lang.Object

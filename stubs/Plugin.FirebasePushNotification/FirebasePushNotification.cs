@@ -13,12 +13,6 @@ namespace Plugin.FirebasePushNotification
 
     public class FirebasePushNotificationTokenEventArgs : EventArgs
     {
-        public FirebasePushNotificationTokenEventArgs(string token)
-        {
-            Token = token;
-        }
-
-        public string Token { get; }
     }
 
     public class FirebasePushNotificationDataEventArgs : EventArgs

@@ -19,8 +19,6 @@ namespace Rg.Plugins.Popup.Contracts
         Task PushAsync(PopupPage page, bool animate = true);
 
         Task PopAsync(bool animate = true);
-
-        Task PopAllAsync(bool animate = true);
     }
 }
 
@@ -63,19 +61,6 @@ namespace Rg.Plugins.Popup.Services
                 throw new IndexOutOfRangeException("No Page in PopupStack");
             }
             Remove(_popupStack.Last(), animate);
-            return Task.CompletedTask;
-        }
-
-        public Task PopAllAsync(bool animate = true)
-        {
-            if (_popupStack.Count == 0)
-            {
-                throw new IndexOutOfRangeException("No Page in PopupStack");
-            }
-            while (_popupStack.Count > 0)
-            {
-                Remove(_popupStack.Last(), animate);
-            }
             return Task.CompletedTask;
         }
 

@@ -23,8 +23,8 @@ namespace SkiaSharp.Views.Forms
         /// <summary>host side: pixels per view unit (the display density).</summary>
         public static double Density { get; set; } = 1;
 
-        /// <summary>host side: the size in view units used while the view has not been laid out yet.</summary>
-        public static Size DefaultSize { get; set; } = new Size(360, 360);
+        /// <summary>The size in view units used while the view has not been laid out yet.</summary>
+        static readonly Size DefaultSize = new Size(360, 360);
 
         public event EventHandler<SKPaintSurfaceEventArgs> PaintSurface;
 

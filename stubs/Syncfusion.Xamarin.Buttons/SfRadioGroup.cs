@@ -8,13 +8,10 @@ namespace Syncfusion.XForms.Buttons
 {
     public class CheckedChangedEventArgs : EventArgs
     {
-        public CheckedChangedEventArgs(SfRadioButton previousItem, SfRadioButton currentItem)
+        public CheckedChangedEventArgs(SfRadioButton currentItem)
         {
-            PreviousItem = previousItem;
             CurrentItem = currentItem;
         }
-
-        public SfRadioButton PreviousItem { get; }
 
         public SfRadioButton CurrentItem { get; }
     }
@@ -73,7 +70,6 @@ namespace Syncfusion.XForms.Buttons
 
         void Check(SfRadioButton radioButton, bool raise)
         {
-            SfRadioButton previous = CheckedItem;
             CheckedItem = radioButton;
             foreach (View child in Children)
             {
@@ -84,7 +80,7 @@ namespace Syncfusion.XForms.Buttons
             }
             if (raise)
             {
-                CheckedChanged?.Invoke(this, new CheckedChangedEventArgs(previous, radioButton));
+                CheckedChanged?.Invoke(this, new CheckedChangedEventArgs(radioButton));
             }
         }
     }

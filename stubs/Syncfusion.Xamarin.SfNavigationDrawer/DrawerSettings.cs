@@ -15,7 +15,6 @@ namespace Syncfusion.SfNavigationDrawer.XForms
     public enum Transition
     {
         SlideOnTop,
-        Push,
         Reveal
     }
 

@@ -81,7 +81,6 @@ namespace Syncfusion.SfSchedule.XForms
     public class CellTappedEventArgs : EventArgs
     {
         public object Appointment { get; set; }
-        public DateTime Datetime { get; set; }
     }
 
     public class ViewHeaderTappedEventArgs : EventArgs

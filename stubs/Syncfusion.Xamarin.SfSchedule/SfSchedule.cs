@@ -132,7 +132,7 @@ namespace Syncfusion.SfSchedule.XForms
         /// <summary>host side: the user double-taps an appointment.</summary>
         public void RaiseCellDoubleTapped(ScheduleAppointment appointment)
         {
-            CellDoubleTapped?.Invoke(this, new CellTappedEventArgs { Appointment = appointment, Datetime = appointment.StartTime });
+            CellDoubleTapped?.Invoke(this, new CellTappedEventArgs { Appointment = appointment });
         }
 
         /// <summary>host side: the user taps the header of a day.</summary>

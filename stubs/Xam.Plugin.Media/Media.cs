@@ -16,13 +16,10 @@ namespace Plugin.Media.Abstractions
         readonly Func<Stream> streamGetter;
         bool disposed;
 
-        public MediaFile(string path, Func<Stream> streamGetter)
+        public MediaFile(Func<Stream> streamGetter)
         {
-            Path = path;
             this.streamGetter = streamGetter;
         }
-
-        public string Path { get; }
 
         public Stream GetStream()
         {
@@ -110,7 +107,7 @@ namespace Plugin.Media
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, "IMG_" + DateTime.Now.ToString("yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture) + ".jpg");
             File.Copy(jpegFile, path, true);
-            source.SetResult(new MediaFile(path, () => File.OpenRead(path)));
+            source.SetResult(new MediaFile(() => File.OpenRead(path)));
         }
 
         /// <summary>host side: the user leaves the camera without a picture (the app gets null).</summary>

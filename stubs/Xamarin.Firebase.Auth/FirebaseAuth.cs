@@ -25,8 +25,6 @@ namespace Firebase.Auth
             _app = app;
         }
 
-        public FirebaseUser CurrentUser { get; private set; }
-
         public static FirebaseAuth GetInstance(FirebaseApp app)
         {
             lock (Instances)
@@ -46,13 +44,11 @@ namespace Firebase.Auth
             {
                 throw new Java.Lang.IllegalArgumentException("Given String is empty or null");
             }
-            CurrentUser = new FirebaseUser();
-            return Task.FromResult<IAuthResult>(new AuthResult(CurrentUser));
+            return Task.FromResult<IAuthResult>(new AuthResult(new FirebaseUser()));
         }
 
         public void SignOut()
         {
-            CurrentUser = null;
             Database.CloudStore.SignedOut(_app);
         }
 

@@ -9,13 +9,10 @@ namespace Firebase
     {
         static readonly Dictionary<string, FirebaseApp> Apps = new Dictionary<string, FirebaseApp>();
 
-        FirebaseApp(string name, FirebaseOptions options)
+        FirebaseApp(FirebaseOptions options)
         {
-            Name = name;
             Options = options;
         }
-
-        public string Name { get; }
 
         public FirebaseOptions Options { get; }
 
@@ -28,7 +25,7 @@ namespace Firebase
                 {
                     throw new Java.Lang.IllegalStateException("FirebaseApp name " + key + " already exists!");
                 }
-                var app = new FirebaseApp(key, options);
+                var app = new FirebaseApp(options);
                 Apps.Add(key, app);
                 return app;
             }

@@ -116,21 +116,9 @@ namespace Firebase.Database
 
         public Query StartAt(double value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
 
-        public Query StartAt(string value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
-
-        public Query StartAt(bool value) => new Query(App, Url, Path, _orderBy, new JValue(value), _end);
-
         public Query EndAt(double value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
 
-        public Query EndAt(string value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
-
-        public Query EndAt(bool value) => new Query(App, Url, Path, _orderBy, _start, new JValue(value));
-
         public Query EqualTo(double value) => StartAt(value).EndAt(value);
-
-        public Query EqualTo(string value) => StartAt(value).EndAt(value);
-
-        public Query EqualTo(bool value) => StartAt(value).EndAt(value);
 
         public IValueEventListener AddValueEventListener(IValueEventListener listener)
         {
@@ -188,8 +176,6 @@ namespace Firebase.Database
         {
         }
 
-        public string Key => Path.Length == 0 ? null : Path[Path.Length - 1];
-
         public DatabaseReference Child(string pathString) =>
             new DatabaseReference(App, Url, Path.Concat(CloudStore.SplitPath(pathString)).ToArray());
 
@@ -200,10 +186,6 @@ namespace Firebase.Database
         /// <summary>Writes each value at its (relative, '/'-separated) path, leaving the other children as they are.</summary>
         public Task UpdateChildren(IDictionary<string, Java.Lang.Object> update) =>
             Write(update.Select(u => Entry(Path.Concat(CloudStore.SplitPath(u.Key)).ToArray(), u.Value)).ToList());
-
-        public SystemTask SetValueAsync(Java.Lang.Object value) => AsAsync(SetValue(value));
-
-        public SystemTask RemoveValueAsync() => AsAsync(RemoveValue());
 
         public SystemTask UpdateChildrenAsync(IDictionary<string, Java.Lang.Object> update) => AsAsync(UpdateChildren(update));
 

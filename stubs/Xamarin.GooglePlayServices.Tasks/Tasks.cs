@@ -22,8 +22,6 @@ namespace Android.Gms.Tasks
 
     public abstract class Task : Java.Lang.Object
     {
-        public abstract bool IsComplete { get; }
-
         public abstract bool IsSuccessful { get; }
 
         public abstract Java.Lang.Exception Exception { get; }
@@ -43,8 +41,6 @@ namespace Android.Gms.Tasks
 
         public void SetResult(Java.Lang.Object result) => _task.Complete(result, null);
 
-        public void SetException(Java.Lang.Exception e) => _task.Complete(null, e);
-
         sealed class CompletionTask : Task
         {
             readonly object _gate = new object();
@@ -52,11 +48,6 @@ namespace Android.Gms.Tasks
             bool _complete;
             Java.Lang.Object _result;
             Java.Lang.Exception _exception;
-
-            public override bool IsComplete
-            {
-                get { lock (_gate) { return _complete; } }
-            }
 
             public override bool IsSuccessful
             {

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using FenneMex.Models;
-using FenneMex.Utils;
 using Xunit;
 using static FenneMex.Tests.ReservationCacheTests;
 
