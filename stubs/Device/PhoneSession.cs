@@ -370,7 +370,7 @@ namespace DeviceStandIn
                 screen.Line("--- dialog " + Quoted(dialog.Title) + " ---");
                 if (!string.IsNullOrEmpty(dialog.Message))
                 {
-                    screen.Line("     " + dialog.Message.Replace("\n", "\n     "));
+                    screen.Line("     " + dialog.Message.Replace("\r", string.Empty).Replace("\n", "\n     "));
                 }
                 for (int i = 0; i < dialog.Buttons.Count; i++)
                 {

@@ -86,7 +86,8 @@ namespace DeviceStandIn
 
         static bool HasTap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
-        static string Quote(string s) => "\"" + (s ?? string.Empty).Replace("\n", "\\n") + "\"";
+        // A carriage return breaks no line on Android (and would garble the text screen): it is left out.
+        static string Quote(string s) => "\"" + (s ?? string.Empty).Replace("\r", string.Empty).Replace("\n", "\\n") + "\"";
 
         public void Read(Element element, Context context)
         {
@@ -154,9 +155,10 @@ namespace DeviceStandIn
                     {
                         Add("image " + Source(image.Source) + " (tappable)", image, context);
                     }
-                    else if (image is FFImageLoading.Forms.CachedImage)
+                    else if (image is FFImageLoading.Forms.CachedImage || (image.Source != null && !(image.Source is FileImageSource)))
                     {
-                        // A cached image is content (a picture loaded from the net), not an icon.
+                        // A cached image or a picture from a stream or the net is content (a news picture, the
+                        // photo taken), not an icon.
                         Add("image " + Source(image.Source), image, context);
                     }
                     return;
@@ -164,7 +166,7 @@ namespace DeviceStandIn
                     Add("camera preview" + (scanner.IsScanning ? " (scanning)" : string.Empty), scanner, context);
                     return;
                 case SKCanvasView canvas:
-                    Add("canvas " + (int)canvas.Width + "x" + (int)canvas.Height + Ink(canvas.LastSnapshot) + (canvas.Effects.Count > 0 ? " (draw here)" : string.Empty), canvas, context);
+                    Add("canvas " + (int)canvas.Width + "x" + (int)canvas.Height + Ink(canvas) + (canvas.Effects.Count > 0 ? " (draw here)" : string.Empty), canvas, context);
                     return;
                 case SfSchedule schedule:
                     ReadSchedule(schedule, context);
@@ -210,9 +212,11 @@ namespace DeviceStandIn
             }
         }
 
-        /// <summary>Where the last paint put ink: the pixels (in canvas pixels) differing from the top left one.</summary>
-        static string Ink(SkiaSharp.SKImage picture)
+        /// <summary>Where the last paint put ink: the box of the pixels differing from the top left one, then the boxes
+        /// of its main colours (a band, the strokes drawn on it), in view units as the canvas size and `draw`.</summary>
+        static string Ink(SKCanvasView canvas)
         {
+            SkiaSharp.SKImage picture = canvas.LastSnapshot;
             if (picture == null)
             {
                 return string.Empty;
@@ -222,21 +226,49 @@ namespace DeviceStandIn
                 int width = bitmap.Width, height = bitmap.Height, stride = bitmap.RowBytes / 4;
                 var pixels = new int[stride * height];
                 System.Runtime.InteropServices.Marshal.Copy(bitmap.GetPixels(), pixels, 0, pixels.Length);
-                int left = width, top = height, right = -1, bottom = -1;
+                // Per colour: count, left, top, right, bottom.
+                var boxes = new Dictionary<int, int[]>();
                 for (int y = 0; y < height; y++)
                 {
                     for (int x = 0; x < width; x++)
                     {
-                        if (pixels[y * stride + x] != pixels[0])
+                        int pixel = pixels[y * stride + x];
+                        if (pixel == pixels[0])
                         {
-                            left = Math.Min(left, x);
-                            right = Math.Max(right, x);
-                            top = Math.Min(top, y);
-                            bottom = Math.Max(bottom, y);
+                            continue;
                         }
+                        if (!boxes.TryGetValue(pixel, out int[] box))
+                        {
+                            boxes[pixel] = box = new[] { 0, x, y, x, y };
+                        }
+                        box[0]++;
+                        box[1] = Math.Min(box[1], x);
+                        box[2] = Math.Min(box[2], y);
+                        box[3] = Math.Max(box[3], x);
+                        box[4] = Math.Max(box[4], y);
                     }
                 }
-                return right < 0 ? ", no ink" : string.Format(", ink x {0}..{1} y {2}..{3} ({4}x{5} px)", left, right, top, bottom, right - left + 1, bottom - top + 1);
+                if (boxes.Count == 0)
+                {
+                    return ", no ink";
+                }
+                double scale = canvas.Width > 0 ? width / canvas.Width : 1;
+                string Box(int left, int top, int right, int bottom) => string.Format("x {0}..{1} y {2}..{3}",
+                    (int)(left / scale), (int)(right / scale), (int)(top / scale), (int)(bottom / scale));
+                var all = boxes.Values;
+                // The commonest colours; those that print the same (premultiplied shades of one colour) are one.
+                var named = boxes.OrderByDescending(b => b.Value[0]).Take(50).GroupBy(b =>
+                {
+                    // The colour's top row holds one of its pixels between its left and right ends.
+                    int first = Enumerable.Range(b.Value[1], b.Value[3] - b.Value[1] + 1).First(x => pixels[b.Value[2] * stride + x] == b.Key);
+                    SkiaSharp.SKColor colour = bitmap.GetPixel(first, b.Value[2]);
+                    return string.Format("#{0:X2}{1:X2}{2:X2}", colour.Red, colour.Green, colour.Blue) + (colour.Alpha < 255 ? " translucent" : string.Empty);
+                }, b => b.Value);
+                string colours = string.Join(", ", named.Select(g => (name: g.Key, count: g.Sum(b => b[0]),
+                        box: Box(g.Min(b => b[1]), g.Min(b => b[2]), g.Max(b => b[3]), g.Max(b => b[4]))))
+                    .Where(c => c.count >= 10).OrderByDescending(c => c.count).Take(3).Select(c => c.name + " " + c.box));
+                return ", ink " + Box(all.Min(b => b[1]), all.Min(b => b[2]), all.Max(b => b[3]), all.Max(b => b[4]))
+                    + (colours.Length > 0 ? " (" + colours + ")" : string.Empty);
             }
         }
 
@@ -251,12 +283,14 @@ namespace DeviceStandIn
         {
             switch (source)
             {
-                case FileImageSource file:
+                case FileImageSource file when !string.IsNullOrEmpty(file.File):
                     return file.File;
-                case UriImageSource uri:
-                    return uri.Uri?.ToString();
+                case UriImageSource uri when uri.Uri != null:
+                    return uri.Uri.ToString();
+                case StreamImageSource _:
+                    return "(picture)";
                 default:
-                    return source == null ? "(none)" : "(image)";
+                    return "(none)";
             }
         }
 
@@ -326,7 +360,8 @@ namespace DeviceStandIn
         void ReadSchedule(SfSchedule schedule, Context context)
         {
             Line("     " + context.Indent + "schedule " + schedule.ScheduleView);
-            if (schedule.ShowResourceView && schedule.ScheduleResources != null)
+            // A resource view of height 0 is hidden (the header's instructors button folds it away).
+            if (schedule.ShowResourceView && schedule.ResourceViewHeight > 0 && schedule.ScheduleResources != null)
             {
                 foreach (ScheduleResource resource in schedule.ScheduleResources.OfType<ScheduleResource>())
                 {
