@@ -5,10 +5,8 @@ using System.Windows.Input;
 using FenneMex.AcquisizioneDati;
 using FenneMex.Interfaces;
 using FenneMex.Models;
-using FenneMex.Pages;
 using FenneMex.SettingsService;
 using FenneMex.Utils;
-using FenneMex.Views.Popup;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Syncfusion.XForms.Buttons;
@@ -46,6 +44,11 @@ namespace FenneMex.ViewModels.Acquisizione
 
         SDatiAcquisiti _datiAcquisiti;
 
+        /// <summary>
+        /// The settings' own device name: its popup and storage serve the capture too.
+        /// </summary>
+        readonly SettingsViewModel _impostazioni = new SettingsViewModel();
+
         public AcquisizioneDatiViewModel()
         {
             _guid = SettingsService.GetString(LocalSettingsService.GuidIdKey);
@@ -61,14 +64,7 @@ namespace FenneMex.ViewModels.Acquisizione
 
             // The stored name is shown; without one the system device name is shown until
             // CheckDeviceName asks for it.
-            if (IsDeviceNameConfigured())
-            {
-                DeviceName = SettingsService.GetString(LocalSettingsService.DeviceNameIdKey);
-            }
-            else
-            {
-                DeviceName = Xamarin.Essentials.DeviceInfo.Name;
-            }
+            DeviceName = _impostazioni.DeviceName;
 
             InvokeCamera = new Command(async () => await TakePhoto());
         }
@@ -258,46 +254,22 @@ namespace FenneMex.ViewModels.Acquisizione
         #endregion
 
         #region Nome dispositivo
-        internal bool IsDeviceNameConfigured()
-        {
-            return !string.IsNullOrEmpty(SettingsService.GetString(LocalSettingsService.DeviceNameIdKey));
-        }
-
         /// <summary>
-        /// Without a stored device name, asks for one through the device name popup; a name given
-        /// is stored and sent with the device.
+        /// Without a stored device name, asks for one through the settings' device name popup; a
+        /// name given is sent with the device.
         /// </summary>
         public async Task CheckDeviceName()
         {
-            if (IsDeviceNameConfigured())
+            if (_impostazioni.IsDeviceNameConfigured())
             {
                 return;
             }
 
-            PopupDeviceNameView popup = new PopupDeviceNameView();
-            popup.deviceNameEntry.Text = DeviceName;
-            PopupDeviceNamePage<string> popupPage = new PopupDeviceNamePage<string>(popup);
+            await _impostazioni.ChangeDeviceName();
 
-            bool taskCompleted = false;
-            popup.DeviceNameEventHandler += (sender, obj) =>
+            if (_impostazioni.IsDeviceNameConfigured())
             {
-                if (!taskCompleted)
-                {
-                    taskCompleted = true;
-                    popupPage.PageClosedTaskCompletionSource.SetResult(((PopupDeviceNameView)sender).DeviceName);
-                }
-            };
-
-            await PushPopupOverNavigationStack(popupPage);
-
-            string result = await popupPage.PageClosedTask;
-
-            await PopPopupFromNavigationStack();
-
-            if (!string.IsNullOrEmpty(result))
-            {
-                SettingsService.SetString(LocalSettingsService.DeviceNameIdKey, result);
-                DeviceName = result;
+                DeviceName = _impostazioni.DeviceName;
                 AddOrUpdateDeviceToCloud();
             }
         }
