@@ -276,14 +276,8 @@ namespace DeviceStandIn
                 case ScreenOrientation.UserLandscape:
                     wanted = true;
                     break;
-                case ScreenOrientation.Portrait:
-                case ScreenOrientation.SensorPortrait:
-                case ScreenOrientation.ReversePortrait:
-                case ScreenOrientation.UserPortrait:
-                    wanted = false;
-                    break;
                 default:
-                    // Free again: the phone is held upright, as at the start.
+                    // Portrait, or free again: the phone is held upright, as at the start.
                     wanted = false;
                     break;
             }

@@ -30,13 +30,9 @@ namespace Android.Content.PM
     {
         Unspecified = -1,
         Landscape = 0,
-        Portrait = 1,
         SensorLandscape = 6,
-        SensorPortrait = 7,
         ReverseLandscape = 8,
-        ReversePortrait = 9,
-        UserLandscape = 11,
-        UserPortrait = 12
+        UserLandscape = 11
     }
 }
 
