@@ -26,6 +26,25 @@ namespace FenneMex.Tests
         }
 
         [Fact]
+        public void AFeedThatCannotBeReadIsToldAndTheHomePageStays()
+        {
+            string feed = System.Environment.GetEnvironmentVariable("RSS_FEED_URL");
+            System.Environment.SetEnvironmentVariable("RSS_FEED_URL", Harness.BaseUrl + "/mancante.xml");
+            try
+            {
+                using (var phone = Harness.Boot())
+                {
+                    Assert.Contains("--- dialog \"Attenzione\"", Harness.SignIn(phone));
+                    Assert.Contains("[HamburgerButton]", phone.Send("alert 1"));
+                }
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("RSS_FEED_URL", feed);
+            }
+        }
+
+        [Fact]
         public void RefusedConnectionShowsTheRetryViewUntilRicaricaConnects()
         {
             int port = new System.Uri(Harness.BaseUrl).Port;

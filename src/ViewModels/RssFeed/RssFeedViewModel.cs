@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Windows.Input;
@@ -21,6 +22,8 @@ namespace FenneMex.ViewModels.RssFeed
         public const string IsRefreshingPropertyName = "IsRefreshing";
 
         public ICommand RefreshCommand { get; private set; }
+
+        const string ErroreConnessioneMessage = "Ci sono dei problemi nella connessione al servizio, verificare la propria connessione ad internet e se il problema persiste riprovare più tardi.";
 
         private string url = System.Environment.GetEnvironmentVariable("RSS_FEED_URL") ?? "http://www.patente.it/upload/rss/rss2.0.xml";
 
@@ -87,32 +90,41 @@ namespace FenneMex.ViewModels.RssFeed
                 // from that callback rather than from the caller of LoadRssFeed.
                 request.BeginGetResponse((args) =>
                 {
-                    var req = request.EndGetResponse(args);
-
-                    var rss = new XmlDocument();
-                    // Clearing the resolver stops LoadXml from fetching external DTDs or entities
-                    // named in the downloaded feed.
-                    rss.XmlResolver = null;
-                    var sr = new System.IO.StreamReader(req.GetResponseStream()).ReadToEnd();
-                    // Closing the response gives its connection back; an open one holds one of the
-                    // few connections allowed to the host, and later requests to it wait for ever.
-                    req.Close();
-
-                    rss.LoadXml(sr);
-                    // This matches every "item" element at any depth, in document order; a feed
-                    // with none yields an empty list.
-                    XmlNodeList nodes = rss.GetElementsByTagName("item");
-
-                    var items = new List<RssItemViewModel>();
-
-                    foreach (XmlNode xmlNode in nodes)
+                    try
                     {
-                        items.Add(new RssItemViewModel(xmlNode));
-                    }
+                        var req = request.EndGetResponse(args);
 
-                    // The whole list is replaced at once so bound views get a single change
-                    // notification.
-                    Items = items;
+                        var rss = new XmlDocument();
+                        // Clearing the resolver stops LoadXml from fetching external DTDs or entities
+                        // named in the downloaded feed.
+                        rss.XmlResolver = null;
+                        var sr = new System.IO.StreamReader(req.GetResponseStream()).ReadToEnd();
+                        // Closing the response gives its connection back; an open one holds one of the
+                        // few connections allowed to the host, and later requests to it wait for ever.
+                        req.Close();
+
+                        rss.LoadXml(sr);
+                        // This matches every "item" element at any depth, in document order; a feed
+                        // with none yields an empty list.
+                        XmlNodeList nodes = rss.GetElementsByTagName("item");
+
+                        var items = new List<RssItemViewModel>();
+
+                        foreach (XmlNode xmlNode in nodes)
+                        {
+                            items.Add(new RssItemViewModel(xmlNode));
+                        }
+
+                        // The whole list is replaced at once so bound views get a single change
+                        // notification.
+                        Items = items;
+                    }
+                    catch (Exception)
+                    {
+                        // A failed request or a feed that cannot be read keeps the list as it
+                        // was, and the user is told as when there is no connection.
+                        Device.BeginInvokeOnMainThread(() => Application.Current.MainPage.DisplayAlert("Attenzione", ErroreConnessioneMessage, "Ok"));
+                    }
 
                     IsRefreshing = false;
                 }, null);
@@ -122,7 +134,7 @@ namespace FenneMex.ViewModels.RssFeed
                 // Turning refresh off here stops the pull-to-refresh indicator even though nothing
                 // was loaded.
                 IsRefreshing = false;
-                Application.Current.MainPage.DisplayAlert("Attenzione", "Ci sono dei problemi nella connessione al servizio, verificare la propria connessione ad internet e se il problema persiste riprovare più tardi.", "Ok");
+                Application.Current.MainPage.DisplayAlert("Attenzione", ErroreConnessioneMessage, "Ok");
             }
         }
 
