@@ -146,10 +146,10 @@ namespace FenneMex.Pages
                        loadingLayout.IsVisible = this.ViewModel.IsLoading;
                     }
 
-                    // Because it sits outside any name check, the collection handler is attached
-                    // again on every property change. Repeated changes stack duplicate
-                    // subscriptions, and CheckInstructorItem can run several times per edit.
+                    // It sits outside any name check, so it runs on every property change: the
+                    // collection handler is removed first, and stays attached once.
                     AgendaIstruttore.SelectedResources = this.ViewModel.SelectedInstructor;
+                    (AgendaIstruttore.SelectedResources).CollectionChanged -= SelectedResources_CollectionChanged;
                     (AgendaIstruttore.SelectedResources).CollectionChanged += SelectedResources_CollectionChanged;
 
                     // IsRunning turning false replaces the whole page with the retry screen. The

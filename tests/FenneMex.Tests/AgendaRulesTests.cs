@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Firebase.Database;
 using FenneMex.AgendaGuide;
+using FenneMex.Interfaces;
 using FenneMex.Models;
 using FenneMex.SettingsService;
 using FenneMex.Utils;
@@ -117,6 +118,29 @@ namespace FenneMex.Tests
 
             Assert.Equal(new[] { now.AddDays(-1) }, page.InfoGuide.reservationsDone.Select(r => r.StartTime));
             Assert.Equal(new[] { now.AddMinutes(-30), now.AddDays(1) }, page.InfoGuide.reservationsBooked.Select(r => r.StartTime));
+        }
+
+        [Fact]
+        public void EveryAgendaLoadSharesOneListenerOnTheBookingChanges()
+        {
+            new LocalSettingsService().SetString(LocalSettingsService.MultisedeIdKey, "AS0001");
+            int changes = 0;
+            ReservationEditEventHandler count = (s, e) => changes++;
+            InProcess.Run(async () =>
+            {
+                await CrossAgendaManager.Current.Authenticate("AS0001");
+                CrossAgendaManager.Current.OnReservationEditChanged += count;
+                for (int week = 0; week < 3; week++)
+                {
+                    CrossAgendaManager.Current.GetAgenda(DateTime.Today.AddDays(7 * week), DateTime.Today.AddDays(7 * week + 6));
+                }
+            });
+            changes = 0;
+            FirebaseDatabase.CloudSet(Db, School + "modifiche_prenotazioni", "{ \"1\": { \"id_prenotazione\": 11, \"tipo_operazione\": 3, \"orario\": 0 } }");
+            InProcess.Run(() => { });
+            InProcess.Run(() => { CrossAgendaManager.Current.OnReservationEditChanged -= count; CrossAgendaManager.Current.Disconnect(); });
+
+            Assert.Equal(1, changes);
         }
 
         [Fact]

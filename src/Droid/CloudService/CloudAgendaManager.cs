@@ -9,6 +9,7 @@ using FenneMex.Models;
 using FenneMex.SettingsService;
 using FenneMex.Utils;
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Plugin.CurrentActivity;
 using Plugin.Calendars;
@@ -53,6 +54,17 @@ namespace FenneMex.Droid.CloudService
         /// are removed only when Disconnect brings it back to 0.
         /// </summary>
         private int _sessionConnected = 0;
+
+        /// <summary>
+        /// The value listeners added on the school's nodes, each with the node it listens to, so
+        /// that Disconnect removes them.
+        /// </summary>
+        readonly List<KeyValuePair<DatabaseReference, IValueEventListener>> _nodeListeners = new List<KeyValuePair<DatabaseReference, IValueEventListener>>();
+
+        /// <summary>
+        /// The one listener on the booking changes, added after the first agenda result.
+        /// </summary>
+        IValueEventListener _reservationEditListener;
         #endregion
 
         #region eventi
@@ -129,9 +141,11 @@ namespace FenneMex.Droid.CloudService
             _sessionConnected--;
             if (_sessionConnected == 0)
             {
-                // Only this instance is removed from these references. The per-node listener
-                // objects added in the Get* methods stay attached.
+                // The per-node listener objects added in the Get* methods are removed too.
                 if (_databaseReference != null) { _databaseReference.RemoveEventListener(this); }
+                foreach (var nodeListener in _nodeListeners) { nodeListener.Key.RemoveEventListener(nodeListener.Value); }
+                _nodeListeners.Clear();
+                _reservationEditListener = null;
                 if (_agendaReference != null) { _agendaReference.RemoveEventListener(this); }
                 if (_reservationReference != null) { _reservationReference.RemoveEventListener(this); }
                 if (_auth != null) { _auth.SignOut(); }
@@ -162,7 +176,7 @@ namespace FenneMex.Droid.CloudService
 
             }
 
-            // Runs on every agenda result, so each agenda load adds one more listener on the
+            // Runs on every agenda result; only the first one adds the listener on the
             // booking-changes node.
             GetReservationEdit();
         }
@@ -185,8 +199,8 @@ namespace FenneMex.Droid.CloudService
         {
             // Keeps a live listener on the school's info node. Results arrive through
             // InvokeDriverSchoolInformationReady.
-            _databaseReference.Child("autoscuole").Child(_multisedeId).Child("info")
-                .AddValueEventListener(new DriverSchoolInformationValueEventListener(this));
+            AddNodeListener(_databaseReference.Child("autoscuole").Child(_multisedeId).Child("info"),
+                new DriverSchoolInformationValueEventListener(this));
            
         }
 
@@ -197,26 +211,27 @@ namespace FenneMex.Droid.CloudService
 
         void GetReservationEdit()
         {
-            _databaseReference.Child("autoscuole").Child(_multisedeId).Child("modifiche_prenotazioni")
-                .AddValueEventListener(new ReservationEditValueEventListener(this));
+            if (_reservationEditListener != null) { return; }
+            _reservationEditListener = AddNodeListener(_databaseReference.Child("autoscuole").Child(_multisedeId).Child("modifiche_prenotazioni"),
+                new ReservationEditValueEventListener(this));
         }
 
         void GetBookables()
         {
-            _databaseReference.Child("autoscuole").Child(_multisedeId).Child("candidati_prenotati")
-                .AddValueEventListener(new BookableValueEventListener(this));
+            AddNodeListener(_databaseReference.Child("autoscuole").Child(_multisedeId).Child("candidati_prenotati"),
+                new BookableValueEventListener(this));
         }
 
         void GetInstructors()
         {
-            _databaseReference.Child("autoscuole").Child(_multisedeId).Child("istruttori")
-                .AddValueEventListener(new InstructorValueEventListener(this));
+            AddNodeListener(_databaseReference.Child("autoscuole").Child(_multisedeId).Child("istruttori"),
+                new InstructorValueEventListener(this));
         }
 
         void GetVehicles()
         {
-            _databaseReference.Child("autoscuole").Child(_multisedeId).Child("veicoli")
-                .AddValueEventListener(new VehicleValueEventListener(this));
+            AddNodeListener(_databaseReference.Child("autoscuole").Child(_multisedeId).Child("veicoli"),
+                new VehicleValueEventListener(this));
         }
 
 
@@ -417,6 +432,15 @@ namespace FenneMex.Droid.CloudService
         #endregion
 
         #region Codice di utilità
+        /// <summary>
+        /// Listens to the node and keeps the listener, so that Disconnect removes it.
+        /// </summary>
+        IValueEventListener AddNodeListener(DatabaseReference node, IValueEventListener listener)
+        {
+            _nodeListeners.Add(new KeyValuePair<DatabaseReference, IValueEventListener>(node, listener));
+            return node.AddValueEventListener(listener);
+        }
+
         /// <summary>
         /// Fires only after all three lists are ready and the app has started. If the app is not
         /// started yet, the counter stays at 3 until the next list update.
