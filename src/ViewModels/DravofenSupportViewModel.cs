@@ -54,13 +54,13 @@ namespace FenneMex.ViewModels
         {
             IsLoading = true;
 
-            // Handlers are attached only after authentication and the services request, so any
-            // event raised before then is not seen by this model.
-            await CrossDravofenSupportManager.Current.Authenticate();
-            CrossDravofenSupportManager.Current.RetriveServices();
-
+            // Handlers are attached before authentication, so a Disconnect made while it is
+            // pending removes them.
             CrossDravofenSupportManager.Current.OnListaServiziChanged += Current_OnListaServiziChanged;
             CrossDravofenSupportManager.Current.OnSegnalazioniChanged += Current_OnSegnalazioniChanged;
+
+            await CrossDravofenSupportManager.Current.Authenticate();
+            CrossDravofenSupportManager.Current.RetriveServices();
         }
 
         void Current_OnListaServiziChanged(object source, ListaServiziEventArgs eventArgs)
@@ -145,10 +145,10 @@ namespace FenneMex.ViewModels
             var html = @"<div class='scrolling-wrapper'>";
             for (int i=0; i < serviziCoinvolti.Length; ++i)
             {
-                if (serviziCoinvolti[i] == '1' && ListaServizi != null)
+                // A flag for a position with no service in the list (past its end) names no known
+                // service and is skipped.
+                if (serviziCoinvolti[i] == '1' && ListaServizi != null && ListaServizi.ListaServiziImpattabili.ContainsKey(i))
                 {
-                    // A flag string longer than the service list throws here, since each index is
-                    // read directly.
                     html = html + @"<div class='card'>" + WebUtility.HtmlEncode(Convert.ToString(ListaServizi.ListaServiziImpattabili[i])) + "</div>";
                 }
             }

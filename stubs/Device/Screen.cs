@@ -296,9 +296,11 @@ namespace DeviceStandIn
 
         void ReadCell(Cell cell, Context context)
         {
-            if (cell.Height == 0)
+            bool unevenRows = (context.Cell?.owner as TableView)?.HasUnevenRows ?? (context.Cell?.owner as ListView)?.HasUnevenRows ?? false;
+            if (cell.Height == 0 && unevenRows)
             {
-                // A row of height 0 takes no space: nothing of it is seen.
+                // A row of height 0 takes no space: nothing of it is seen. A cell's own height
+                // counts only where the rows may be uneven.
                 return;
             }
             int before = items.Count;

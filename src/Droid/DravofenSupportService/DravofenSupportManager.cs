@@ -40,6 +40,9 @@ namespace FenneMex.Droid.DravofenSupportService
         // Utilizzato per accedere ai dati lato server
         private DatabaseReference _thirdDatabaseReference;
 
+        // Il listener delle segnalazioni approvate, uno solo, rimosso alla disconnessione
+        private IValueEventListener _segnalazioniListener;
+
         //
         // Summary:
         //     Evento relativo alla ricezione della lista segnalazioni chiusa
@@ -122,8 +125,13 @@ namespace FenneMex.Droid.DravofenSupportService
             if (_database.Reference != null)
             {
                 _thirdDatabaseReference = _database.Reference;
+                // Una nuova iscrizione prende il posto della precedente
+                if (_segnalazioniListener != null)
+                {
+                    _thirdDatabaseReference.Child("segnalazioni").Child("approvate").RemoveEventListener(_segnalazioniListener);
+                }
                 _thirdDatabaseReference.Child("segnalazioni").
-                    Child("approvate").AddValueEventListener(new SegnalazioniEventListener(this));
+                    Child("approvate").AddValueEventListener(_segnalazioniListener = new SegnalazioniEventListener(this));
             }
             else
             {
@@ -143,6 +151,11 @@ namespace FenneMex.Droid.DravofenSupportService
                 if (_thirdDatabaseReference != null)
                 {
                     _thirdDatabaseReference.RemoveEventListener(this);
+                    if (_segnalazioniListener != null)
+                    {
+                        _thirdDatabaseReference.Child("segnalazioni").Child("approvate").RemoveEventListener(_segnalazioniListener);
+                        _segnalazioniListener = null;
+                    }
                 }
                 if (_auth != null)
                 {

@@ -38,6 +38,8 @@ namespace FenneMex.Views.Drawer
             {
                 BackgroundColor = Color.White,
                 RowHeight = 60,
+                // Lets the services row below take its own height.
+                HasUnevenRows = true,
             };
 
             items = new TableRoot();
