@@ -37,9 +37,10 @@ namespace FenneMex.Pages
             };
 
             // IsAnalyzing and IsScanning follow the view model, so ScannerEnabled can start or
-            // stop the camera without touching the view directly.
-            _scannerView.SetBinding(ZXingScannerView.IsAnalyzingProperty, nameof(ViewModel.IsAnalyzing));
-            _scannerView.SetBinding(ZXingScannerView.IsScanningProperty, nameof(ViewModel.IsScanning));
+            // stop the camera without touching the view directly. The bindings are two-way, so
+            // setting the view's values keeps them, and the view model follows.
+            _scannerView.SetBinding(ZXingScannerView.IsAnalyzingProperty, nameof(ViewModel.IsAnalyzing), BindingMode.TwoWay);
+            _scannerView.SetBinding(ZXingScannerView.IsScanningProperty, nameof(ViewModel.IsScanning), BindingMode.TwoWay);
 
             var grid = new Grid();
             grid.Children.Add(_scannerView);
@@ -160,6 +161,8 @@ namespace FenneMex.Pages
             // Scale is applied after drawing, so it has no effect on this path.
             canvas.DrawPath(path, paint);
             canvas.Scale(multiplier);
+            path.Dispose();
+            paint.Dispose();
         }
 
         /// <summary>
@@ -205,9 +208,17 @@ namespace FenneMex.Pages
             _scannerView.OnScanResult -= ScannerView_OnScanResult;
             _scannerView.IsAnalyzing = false;
             _scannerView.IsScanning = false;
-            // The view model is disposed on every disappearance, but it is only created in the
-            // constructor. A page shown again reuses the disposed instance.
-            ViewModel.Dispose();
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            // The view model is created only in the constructor, so it is disposed once the page
+            // leaves the navigation stack, not each time another page covers it.
+            if (Parent == null)
+            {
+                ViewModel.Dispose();
+            }
         }
     }
 

@@ -97,7 +97,8 @@ namespace FenneMex.ViewModels
                 }
                 catch (Exception)
                 {
-                    ScannerEnabled(true);
+                    // A failed login (network, server) is told like the other errors.
+                    await DisplayErrorAndAskForEnablingScanner("Si è verificato un errore, riprovare più tardi");
                 }
             });
         }

@@ -25,6 +25,9 @@ namespace FenneMex.Tests
                 Harness.SignIn(phone);
                 phone.Send("tap " + phone.Find("HamburgerButton"));
                 Assert.Contains("--- page ScanPage", phone.Send("tap " + phone.Find("DRAVOFEN Authenticator")));
+                // A page opened over the scanner and closed again leaves it scanning.
+                phone.Send("notify");
+                Assert.Contains("camera preview (scanning)", phone.Send("back"));
                 Assert.Contains("--- page MainPage", phone.Send("scan " + qr));
                 Assert.Contains("{\"idweb\":\"AS0001\"}", phone.Send("cloud auth get authentication_request/web42"));
             }
