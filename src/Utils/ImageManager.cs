@@ -18,7 +18,6 @@ namespace FenneMex.Utils
 
         /// <summary>
         /// Picks the largest of 1, 0.75 and 0.5 that keeps pixels at or under 6 million, else 0.25.
-        /// The first test uses integer division, so up to 6,999,999 pixels still passes.
         /// </summary>
         public float ScaleFactor(int height, int width)
         {
@@ -28,7 +27,7 @@ namespace FenneMex.Utils
 
             int TO_MEGABYTE = 1000000;
 
-            if (height * width / TO_MEGABYTE <= 6)
+            if (CurrentSize(height, width) / TO_MEGABYTE <= 6)
             {
                 return 1;
             }

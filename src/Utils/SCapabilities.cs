@@ -17,12 +17,13 @@ namespace FenneMex.Utils
 
         /// <summary>
         /// Bit i of Values becomes index i. For example, 5 ("101") sets indexes 0 and 2. The array
-        /// is only as long as the highest set bit, so 0 gives one bit.
+        /// holds at least the three capabilities, as the default constructor's does, so a small
+        /// value such as 0 can still take a capability later.
         /// </summary>
         public SCapabilities(int Values)
         {
             string representation = Convert.ToString(Values, 2);
-            capabilities = new BitArray(representation.Length, false);
+            capabilities = new BitArray(Math.Max(representation.Length, 3), false);
             char[] c = representation.ToCharArray();
             int length = c.Length;
             for (int i = 0; i < length; i++)
@@ -38,10 +39,6 @@ namespace FenneMex.Utils
             capabilities.Set(index, value);
         }
 
-        /// <summary>
-        /// Set throws when the index is past the array length, which can happen after the int
-        /// constructor built a short array.
-        /// </summary>
         private void UpdateCapabilities(Enum.Enum.EDeviceCapabilities capability, bool value)
         {
             capabilities.Set((int)capability, value);

@@ -16,6 +16,11 @@ namespace FenneMex.Tests
             Assert.Equal(new[] { 2, 3, 6, 7 }, Enumerable.Range(0, 8).Where(n => read[n].HasSignature()));
             Assert.Equal(new[] { 4, 5, 6, 7 }, Enumerable.Range(0, 8).Where(n => read[n].HasGDPR()));
             Assert.Equal(7, SCapabilities.GetCapabilitiesGdprSignaturePhoto().ToNumberRepresentation());
+
+            // Read from a small number, it still takes the higher capabilities.
+            var fromPhoto = new SCapabilities(1);
+            fromPhoto.AddConsensoCapabilities();
+            Assert.Equal(5, fromPhoto.ToNumberRepresentation());
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using SkiaSharp;
 using Xunit;
@@ -46,6 +47,10 @@ namespace FenneMex.Tests
                     phone.Send("tap " + n);
                 }
                 phone.Send("alert 1");
+                // The pen's preview canvas has its own row, more than its frame's padding (40).
+                var preview = Regex.Match(phone.Send("tap " + phone.Find("ic_settings_white.png")), @"canvas \d+x(\d+)");
+                Assert.True(int.Parse(preview.Groups[1].Value) > 40, phone.LastScreen);
+                phone.Send("tap " + phone.Find("outside the drawer"));
                 phone.Send("draw 100,140 200,110 300,170");
                 phone.Send("tap " + phone.Find("AVANTI"));
                 phone.Send("draw 150,100 250,180 350,100");
@@ -59,6 +64,10 @@ namespace FenneMex.Tests
                 Assert.NotNull(SKBitmap.Decode(Convert.FromBase64String((string)dati["firma_tutore"])));
                 Assert.Equal(800, SKBitmap.Decode(Convert.FromBase64String((string)dati["foto"])).Width);
                 Assert.True((bool)Cloud(phone, "dispositivi/" + guid + "/app_libera"));
+
+                // Leaving the capture lets the screen sleep again.
+                Assert.Contains("screen kept on", phone.Send("tap " + phone.Find("ESCI")));
+                Assert.DoesNotContain("screen kept on", phone.Send("alert 1"));
             }
         }
     }

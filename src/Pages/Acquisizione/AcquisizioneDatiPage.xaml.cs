@@ -24,7 +24,8 @@ namespace FenneMex.Pages.Acquisizione
         {
             BindingContext = new AcquisizioneDatiViewModel();
             BackgroundColor = SColor.BlueDravofenColor;
-            // Keeps the screen awake while the device waits for incoming data between candidates.
+            // Keeps the screen awake while the device waits for incoming data between candidates;
+            // OnDisappearing lets it sleep again and OnAppearing keeps it awake again.
             Xamarin.Essentials.DeviceDisplay.KeepScreenOn = true;
             _navigationAcquisizioneDrawer = new SfNavigationDrawer();
             StrokeWidthDrawer drawerContent = new StrokeWidthDrawer();
@@ -295,6 +296,7 @@ namespace FenneMex.Pages.Acquisizione
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            Xamarin.Essentials.DeviceDisplay.KeepScreenOn = true;
 
             if (Device.RuntimePlatform == Device.Android)
             {
@@ -319,6 +321,7 @@ namespace FenneMex.Pages.Acquisizione
             // The view model is disposed every time the page disappears, so it must not be reused
             // when the page appears again.
             ViewModel.Dispose();
+            Xamarin.Essentials.DeviceDisplay.KeepScreenOn = false;
 
             if (Device.RuntimePlatform == Device.Android)
             {

@@ -20,6 +20,11 @@ namespace FenneMex.Views.Acquisizione
         public DotsFrame Dot2;
         public DotsFrame Dot3;
 
+        /// <summary>
+        /// The "sending data" label and dots, over the photo; hidden until RunAnimations.
+        /// </summary>
+        Grid loadingIndicator;
+
         public PhotoView()
         {
             BackgroundColor = Color.White;
@@ -38,7 +43,7 @@ namespace FenneMex.Views.Acquisizione
             PhotoImage = new Image { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, Aspect = Aspect.AspectFit };
 
             ColumnDefinition colWidth = new ColumnDefinition { Width = _w };
-            Grid loadingIndicator = new Grid { ColumnSpacing = 2, HorizontalOptions = LayoutOptions.Center, ColumnDefinitions = { colWidth, colWidth, colWidth } };
+            loadingIndicator = new Grid { IsVisible = false, ColumnSpacing = 2, HorizontalOptions = LayoutOptions.Center, ColumnDefinitions = { colWidth, colWidth, colWidth } };
             Label label = new Label { HorizontalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, Text = "Invio dei dati in corso..." };
 
             // Row 1 has no explicit definition; Grid adds rows as needed for children placed in
@@ -53,6 +58,7 @@ namespace FenneMex.Views.Acquisizione
 
             Grid subPhoto = new Grid();
             subPhoto.Children.Add(PhotoImage);
+            subPhoto.Children.Add(loadingIndicator);
 
             tabBar = new TabbarPhotoView("ACQUISIZIONE FOTO", "INVIO DATI", "Indietro");
 
@@ -66,6 +72,7 @@ namespace FenneMex.Views.Acquisizione
         /// </summary>
         internal void RunAnimations()
         {
+            loadingIndicator.IsVisible = true;
             Animation loadingAnimation = new Animation();
             loadingAnimation.Add(0, 0.33, new Animation((alpha) => Dot1.Opacity = alpha, 1, 0, Easing.CubicOut, () =>
             {

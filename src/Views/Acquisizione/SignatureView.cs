@@ -130,7 +130,11 @@ namespace FenneMex.Views.Acquisizione
 
                 // The SKRectI coordinates are truncated to int, so a fractional band edge can move
                 // by up to one pixel.
-                SKData encodedImage = surface.Snapshot().Subset(new SKRectI(0, (int)(yCenter - yDelta), (int)canvasView.CanvasSize.Width, (int)(yDelta + yCenter))).Encode(SKEncodedImageFormat.Jpeg, 100);
+                SKImage snapshot = surface.Snapshot();
+                SKImage subset = snapshot.Subset(new SKRectI(0, (int)(yCenter - yDelta), (int)canvasView.CanvasSize.Width, (int)(yDelta + yCenter)));
+                SKData encodedImage = subset.Encode(SKEncodedImageFormat.Jpeg, 100);
+                subset.Dispose();
+                snapshot.Dispose();
                 surface.Dispose();
 
                 return encodedImage.AsStream();
@@ -161,6 +165,7 @@ namespace FenneMex.Views.Acquisizione
             // DrawRect takes x, y, width, height, so rectHeight is passed as a height rather than
             // as a bottom edge.
             canvas.DrawRect(0, yCenter - yDelta, this.canvasView.CanvasSize.Width, rectHeight, paint_white);
+            paint_white.Dispose();
 
             // A clear is done here, inside the paint pass, so the lists are emptied and this frame
             // shows only the empty band in the same redraw. The flag is reset so that the next

@@ -91,9 +91,8 @@ namespace FenneMex.Views.Drawer
             var rowTwo = new RowDefinition();
             rowTwo.Height = GridLength.Star;
             x.RowDefinitions.Add(rowOne);
-            // rowOne is added three times, so all three rows are Auto sized and rowTwo is never
-            // used.
-            x.RowDefinitions.Add(rowOne);
+            // The canvas row takes the room that the title and the slider leave.
+            x.RowDefinitions.Add(rowTwo);
             x.RowDefinitions.Add(rowOne);
 
             var maxStrokeWidthTitle = new Label()
