@@ -34,9 +34,9 @@ namespace FenneMex.Models
 
         public string InstructorImage => ImageManager.GetImageInstructor(GetImageIstruttore());
 
-        public string VehicleInfo => _vehicle.Description + " " + _vehicle.Plate;
+        public string VehicleInfo => _vehicle == null ? "Non assegnato" : _vehicle.Description + " " + _vehicle.Plate;
 
-        public string VehicleImage => ImageManager.GetImageVehicle(_vehicle.IndicePng);
+        public string VehicleImage => ImageManager.GetImageVehicle(GetImageVeicoloGuida());
 
         /// <summary>
         /// True while the lesson has not ended yet, matching the booked/done split in Agenda.
@@ -118,6 +118,10 @@ namespace FenneMex.Models
 
         internal int GetImageVeicoloGuida()
         {
+            if (_vehicle == null)
+            {
+                return -1;
+            }
             return _vehicle.IndicePng;
         }
 

@@ -181,9 +181,8 @@ namespace FenneMex.Models
 
         internal bool IsConsecutive(Reservation item)
         {
-            // True when item starts right at this booking's end, or at this start minus this
-            // booking's own duration.
-            return item.StartTime == EndTime || item.StartTime == StartTime.AddMinutes(-Duration);
+            // True when item starts right at this booking's end, or ends right at this start.
+            return item.StartTime == EndTime || item.StartTime == StartTime.AddMinutes(-item.Duration);
         }
 
         internal bool IsConsecutiveNext(Reservation item)

@@ -293,7 +293,8 @@ namespace FenneMex.Models
 		{
 			SCacheReservations scache = obj as SCacheReservations;
 
-			// obj must be a non-null SCacheReservations; anything else throws here.
+			if (scache == null)
+				return false;
 			var first = this.StartCacheDate == scache.StartCacheDate && EndCacheDate == scache.EndCacheDate && ReservationsCached.Count == scache.ReservationsCached.Count;
 			
 			if(!first)
@@ -313,9 +314,9 @@ namespace FenneMex.Models
 
 		public override int GetHashCode()
 		{
-			// Hashes the list reference, so caches that are Equals but hold different lists can
-			// hash differently.
-			return HashCode.Combine(ReservationsCached, StartCacheDate, EndCacheDate);
+			// Hashes the number of bookings, not the list reference, so caches that are Equals
+			// hash alike.
+			return HashCode.Combine(ReservationsCached.Count, StartCacheDate, EndCacheDate);
 		}
 
 		public override string ToString()

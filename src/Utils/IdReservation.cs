@@ -104,10 +104,10 @@ namespace FenneMex.Utils
         }
 
         /// <summary>
-        /// Combines the list reference, not its contents, so two groups that are Equal can still
-        /// hash differently.
+        /// Combines the number of entries, not the list reference, so two groups that are Equal
+        /// hash alike.
         /// </summary>
-        public override int GetHashCode() => HashCode.Combine(idList);
+        public override int GetHashCode() => HashCode.Combine(idList.Count);
 
         /// <summary>
         /// Empty notes are skipped. A separator is added after each note except the last entry's,

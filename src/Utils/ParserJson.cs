@@ -156,7 +156,7 @@ namespace FenneMex.Utils
             try
             {
                 var dt =
-                DateTime.ParseExact(s, "d/M/yyyy", provider);
+                DateTime.ParseExact(s, "d/M/yyyy", provider, DateTimeStyles.AssumeLocal);
 
                 dt = dt.ToLocalTime();
                 return dt;

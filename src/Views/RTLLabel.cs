@@ -5,13 +5,13 @@ namespace FenneMex.Views
     public class RTLLabel : Label
     {
         public static readonly BindableProperty IsRightToLeftProperty =
-            BindableProperty.Create(IsRightToLeftPropertyName, typeof(bool), typeof(RTLLabel), false);
+            BindableProperty.Create(IsRightToLeftPropertyName, typeof(bool), typeof(RTLLabel), false,
+                propertyChanged: (bindable, oldValue, newValue) => ((RTLLabel)bindable).HorizontalTextAlignment = (bool)newValue ? TextAlignment.End : TextAlignment.Start);
 
         public const string IsRightToLeftPropertyName = "IsRightToLeft";
 
         /// <summary>
-        /// The alignment is updated only through this setter; values set via a binding or SetValue
-        /// bypass it and leave the alignment unchanged.
+        /// The alignment follows the value however it is set: this setter, a binding or SetValue.
         /// </summary>
         public bool IsRightToLeft
         {

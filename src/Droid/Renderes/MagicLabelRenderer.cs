@@ -51,7 +51,7 @@ namespace FenneMex.Droid.Renderes
                 if (view.Width <= 0 || string.IsNullOrWhiteSpace (view.Text))
                     return;
 
-                view.TextDirection = TextDirection.Rtl;
+                view.TextDirection = (Element as RTLLabel).IsRightToLeft ? TextDirection.Rtl : TextDirection.Inherit;
             }
         }
 
