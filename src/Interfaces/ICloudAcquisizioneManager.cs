@@ -18,7 +18,7 @@ namespace FenneMex.Interfaces
         /// Call first; the other calls use the session this sets up.
         /// </summary>
         Task Authenticate(string multisedeId);
-        void SubcribeToSessioniGestione(string GUID);
+        void SubscribeToSessioniGestione(string GUID);
         void InvokeSessioniGestioneReady(ParserJsonEventArgs eventArgs);
         void InvokeCurrentAnagraficaChanged(ParserJsonEventArgs eventArgs);
         void SendCandidateData(SDatiAcquisiti sDati, string candidateId, string GUID);
@@ -31,7 +31,7 @@ namespace FenneMex.Interfaces
         /// Records which phase the given practice has reached on this device.
         /// </summary>
         void UpdatePhase(string GUID, string idPratica, Enum.Enum.EPhase fase);
-        void SubcribeToCurrentAnagrafica(string GUID, string candidateId);
+        void SubscribeToCurrentAnagrafica(string GUID, string candidateId);
         void AddOrUpdateDeviceToCloud(Dispositivo deviceInfo, string GUID);
         void SendDataForStatistic(string GUID);
         void Disconnect();

@@ -51,7 +51,7 @@ namespace FenneMex.Interfaces
         /// </summary>
         void GetAgenda(DateTime startDate, DateTime endDate);
 
-        Task GetDriverShoolInformation();
+        Task GetDriverSchoolInformation();
         event AgendaEventHandler OnAgendaChanged;
         event InstructorEventHandler OnInstructorChanged;
         event VehicleEventHandler OnVehicleChanged;

@@ -17,7 +17,7 @@ namespace FenneMex.Interfaces
         /// <summary>
         /// Results are raised through OnListaServiziChanged.
         /// </summary>
-        void RetriveServices();
+        void RetrieveServices();
         void Disconnect();
         /// <summary>
         /// Called by the JSON parser to pass parsed results on to subscribers.

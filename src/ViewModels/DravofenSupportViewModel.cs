@@ -60,7 +60,7 @@ namespace FenneMex.ViewModels
             CrossDravofenSupportManager.Current.OnSegnalazioniChanged += Current_OnSegnalazioniChanged;
 
             await CrossDravofenSupportManager.Current.Authenticate();
-            CrossDravofenSupportManager.Current.RetriveServices();
+            CrossDravofenSupportManager.Current.RetrieveServices();
         }
 
         void Current_OnListaServiziChanged(object source, ListaServiziEventArgs eventArgs)

@@ -242,7 +242,7 @@ namespace FenneMex.ViewModels
             if (!_infoAutoscuolaRichiesta)
             {
                 _infoAutoscuolaRichiesta = true;
-                CrossAgendaManager.Current.GetDriverShoolInformation();
+                CrossAgendaManager.Current.GetDriverSchoolInformation();
             }
         }
 

@@ -43,9 +43,9 @@ namespace FenneMex.Droid.AuthDravofenDatabase
         {
             string token = await CloudTokenRegistration.GetAuthDravofenToken();
             _auth = FirebaseAuth.GetInstance(_secondFirebaseApp);
-            IAuthResult fUser = await _auth.SignInWithCustomTokenAsync(token);
+            IAuthResult authResult = await _auth.SignInWithCustomTokenAsync(token);
             _database = FirebaseDatabase.GetInstance(_secondFirebaseApp);
-            return (fUser.User != null);
+            return (authResult.User != null);
 
         }
 

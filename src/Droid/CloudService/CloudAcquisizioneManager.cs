@@ -84,8 +84,8 @@ namespace FenneMex.Droid.CloudService
             {
                 string token = await CloudTokenRegistration.GetAgendaToken();
                 _auth = FirebaseAuth.GetInstance(_firebaseApp);
-                IAuthResult fUser = await _auth.SignInWithCustomTokenAsync(token);
-                if (fUser.User == null) { throw new AgendaException("Errore nell'autenticazione sul servizio."); }
+                IAuthResult authResult = await _auth.SignInWithCustomTokenAsync(token);
+                if (authResult.User == null) { throw new AgendaException("Errore nell'autenticazione sul servizio."); }
                 _sessionConnected = true;
             }
 
@@ -116,7 +116,7 @@ namespace FenneMex.Droid.CloudService
         /// Live listener on what the office assigns to this device; a new call replaces the previous
         /// listener, and the current content is reported at once.
         /// </summary>
-        public void SubcribeToSessioniGestione(string GUID)
+        public void SubscribeToSessioniGestione(string GUID)
         {
             if (_sessioniGestioneReference != null) { _sessioniGestioneReference.RemoveEventListener(_sessioniGestioneEventListener); }
 
@@ -129,7 +129,7 @@ namespace FenneMex.Droid.CloudService
         /// Live listener on the same node, reporting whether the given practice is still the one
         /// assigned to this device.
         /// </summary>
-        public void SubcribeToCurrentAnagrafica(string GUID, string candidateId)
+        public void SubscribeToCurrentAnagrafica(string GUID, string candidateId)
         {
             if (_currentAnagraficaReference != null) { _currentAnagraficaReference.RemoveEventListener(_currentAnagraficaEventListener); }
 

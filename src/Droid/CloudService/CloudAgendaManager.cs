@@ -117,10 +117,10 @@ namespace FenneMex.Droid.CloudService
             {
                 string token = await CloudTokenRegistration.GetAgendaToken();
                 _auth = FirebaseAuth.GetInstance(_firebaseApp);
-                IAuthResult fUser = await _auth.SignInWithCustomTokenAsync(token);
+                IAuthResult authResult = await _auth.SignInWithCustomTokenAsync(token);
                 // When sign-in yields no user, the counter is left untouched, so the next call
                 // tries signing in again.
-                if (fUser.User == null) { throw new AgendaException("Errore nell'autenticazione sul servizio."); }
+                if (authResult.User == null) { throw new AgendaException("Errore nell'autenticazione sul servizio."); }
             }
 
             _sessionConnected++;
@@ -186,7 +186,7 @@ namespace FenneMex.Droid.CloudService
         #region Carica gli elementi necessari all'agenda
 
         /// <summary>
-        /// All three listeners must report before GetInitalAgenda loads the first agenda range.
+        /// All three listeners must report before GetInitialAgenda loads the first agenda range.
         /// </summary>
         public void SubscribeToAgenda()
         {
@@ -195,7 +195,7 @@ namespace FenneMex.Droid.CloudService
             GetVehicles();
         }
 
-        public async Task GetDriverShoolInformation()
+        public async Task GetDriverSchoolInformation()
         {
             // Keeps a live listener on the school's info node. Results arrive through
             // InvokeDriverSchoolInformationReady.
@@ -328,7 +328,7 @@ namespace FenneMex.Droid.CloudService
                 readyWhen3++;
             }
 
-            GetInitalAgenda();
+            GetInitialAgenda();
         }
 
         public void InvokeDriverSchoolInformationReady(ParserJsonEventArgs eventArgs)
@@ -370,7 +370,7 @@ namespace FenneMex.Droid.CloudService
             {
                 readyWhen3++;
             }
-            GetInitalAgenda();
+            GetInitialAgenda();
         }
 
         public void InvokeBookablesReady(ParserJsonEventArgs eventArgs)
@@ -393,7 +393,7 @@ namespace FenneMex.Droid.CloudService
                 readyWhen3++;
             }
 
-            GetInitalAgenda();
+            GetInitialAgenda();
         }
 
         public void InvokeReservationEditReady(ParserJsonEventArgs eventArgs)
@@ -445,7 +445,7 @@ namespace FenneMex.Droid.CloudService
         /// Fires only after all three lists are ready and the app has started. If the app is not
         /// started yet, the counter stays at 3 until the next list update.
         /// </summary>
-        private void GetInitalAgenda()
+        private void GetInitialAgenda()
         {
             if (readyWhen3 == 3 && App.IsStarted)
             {

@@ -145,8 +145,7 @@ namespace FenneMex.Droid.DravofenSupportService
         //     Disconnessione dal servizio
         public void Disconnect()
         {
-            int sessionConnected = --_sessionConnected;
-            if (sessionConnected == 0)
+            if (--_sessionConnected == 0)
             {
                 if (_thirdDatabaseReference != null)
                 {
@@ -189,7 +188,7 @@ namespace FenneMex.Droid.DravofenSupportService
         //
         // Summary:
         //     Avvio iscrizione ai servizi
-        public void RetriveServices()
+        public void RetrieveServices()
         {
             if (_database.Reference != null)
             {

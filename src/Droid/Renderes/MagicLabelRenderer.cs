@@ -46,7 +46,7 @@ namespace FenneMex.Droid.Renderes
 
             if (e.PropertyName == RTLLabel.IsRightToLeftProperty.PropertyName)
             {
-                TextView view = Control as TextView;
+                TextView view = Control;
 
                 if (view.Width <= 0 || string.IsNullOrWhiteSpace (view.Text))
                     return;

@@ -308,7 +308,7 @@ namespace FenneMex.Pages.Acquisizione
             // Order matters: connect to the cloud service, subscribe to the management session,
             // and only then check the device name and send statistics.
             await ViewModel.ConnectToAcquisizioneCloudService();
-            await ViewModel.SubScribeToSessioneGestione();
+            await ViewModel.SubscribeToSessioniGestione();
             await ViewModel.CheckDeviceName();
 
             await ViewModel.SendDataForStatistic();

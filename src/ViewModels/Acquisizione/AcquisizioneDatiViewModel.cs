@@ -192,11 +192,11 @@ namespace FenneMex.ViewModels.Acquisizione
         /// <summary>
         /// Reported at once with what the office has already assigned to this device.
         /// </summary>
-        public Task SubScribeToSessioneGestione()
+        public Task SubscribeToSessioniGestione()
         {
             CrossAcquisizioneManager.Current.OnSessioniGestioneChanged += Current_OnSessioniGestioneChanged;
             CrossAcquisizioneManager.Current.OnCurrentAnagraficaChanged += Current_OnCurrentAnagraficaChanged;
-            CrossAcquisizioneManager.Current.SubcribeToSessioniGestione(_guid);
+            CrossAcquisizioneManager.Current.SubscribeToSessioniGestione(_guid);
             return Task.CompletedTask;
         }
 
@@ -232,7 +232,7 @@ namespace FenneMex.ViewModels.Acquisizione
             _currentCandidate = candidate;
             CrossAcquisizioneManager.Current.UpdateDeviceStatus(_guid, false);
             CrossAcquisizioneManager.Current.UpdatePhase(_guid, candidate.IdCandidate, EPhase.InCorso);
-            CrossAcquisizioneManager.Current.SubcribeToCurrentAnagrafica(_guid, candidate.IdCandidate);
+            CrossAcquisizioneManager.Current.SubscribeToCurrentAnagrafica(_guid, candidate.IdCandidate);
             ShowNextView();
         }
 
@@ -249,7 +249,7 @@ namespace FenneMex.ViewModels.Acquisizione
 
             CrossAcquisizioneManager.Current.UpdateDeviceStatus(_guid, true);
             CurrentView = (int)ProcedureDatiView.WAIT_CONNECTION;
-            CrossAcquisizioneManager.Current.SubcribeToSessioniGestione(_guid);
+            CrossAcquisizioneManager.Current.SubscribeToSessioniGestione(_guid);
         }
         #endregion
 

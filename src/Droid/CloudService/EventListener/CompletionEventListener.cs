@@ -10,12 +10,12 @@ namespace FenneMex.Droid.CloudService.EventListener
     /// </summary>
     class CompletionEventListener : Java.Lang.Object, IOnCompleteListener
     {
-        FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
+        FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager;
         Android.Gms.Tasks.Task taskResult;
 
-        public CompletionEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        public CompletionEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager)
         {
-            this.firebaseAgendaManager = firebaseAgendaManager;
+            this.acquisizioneManager = acquisizioneManager;
         }
         public void OnComplete(Android.Gms.Tasks.Task task)
         {

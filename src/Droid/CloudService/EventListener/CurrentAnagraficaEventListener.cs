@@ -9,11 +9,11 @@ namespace FenneMex.Droid.CloudService.EventListener
     /// </summary>
     class CurrentAnagraficaEventListener : Java.Lang.Object, IValueEventListener
     {
-        Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
+        Interfaces.ICloudAcquisizioneManager acquisizioneManager;
 
-        public CurrentAnagraficaEventListener(Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        public CurrentAnagraficaEventListener(Interfaces.ICloudAcquisizioneManager acquisizioneManager)
         {
-            this.firebaseAgendaManager = firebaseAgendaManager;
+            this.acquisizioneManager = acquisizioneManager;
         }
         public void OnCancelled(DatabaseError error)
         {
@@ -31,7 +31,7 @@ namespace FenneMex.Droid.CloudService.EventListener
                 parserJson = new CrossDataSnapshot(snapshot).ToParserJson();
             }
             ParserJsonEventArgs eventArgs = new ParserJsonEventArgs(parserJson);
-            firebaseAgendaManager.InvokeCurrentAnagraficaChanged(eventArgs);
+            acquisizioneManager.InvokeCurrentAnagraficaChanged(eventArgs);
         }
     }
 }

@@ -5,7 +5,7 @@ using System;
 namespace FenneMex.Droid.CloudService.EventListener
 {
     /// <summary>
-    /// Listener added by GetDriverShoolInformation. It stays attached and fires again on each
+    /// Listener added by GetDriverSchoolInformation. It stays attached and fires again on each
     /// change to the info node.
     /// </summary>
     class DriverSchoolInformationValueEventListener : Java.Lang.Object, IValueEventListener

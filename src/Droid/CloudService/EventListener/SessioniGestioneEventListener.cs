@@ -9,11 +9,11 @@ namespace FenneMex.Droid.CloudService.EventListener
     /// </summary>
     class SessioniGestioneEventListener : Java.Lang.Object, IValueEventListener
     {
-        FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
+        FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager;
 
-        public SessioniGestioneEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        public SessioniGestioneEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager)
         {
-            this.firebaseAgendaManager = firebaseAgendaManager;
+            this.acquisizioneManager = acquisizioneManager;
         }
         public void OnCancelled(DatabaseError error)
         {
@@ -31,7 +31,7 @@ namespace FenneMex.Droid.CloudService.EventListener
                 parserJson = new CrossDataSnapshot(snapshot).ToParserJson();
             }
             ParserJsonEventArgs eventArgs = new ParserJsonEventArgs(parserJson);                
-            firebaseAgendaManager.InvokeSessioniGestioneReady(eventArgs);
+            acquisizioneManager.InvokeSessioniGestioneReady(eventArgs);
         }
     }
 }

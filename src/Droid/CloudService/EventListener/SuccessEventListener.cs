@@ -11,10 +11,10 @@ namespace FenneMex.Droid.CloudService.EventListener
     class SuccessEventListener : Java.Lang.Object, IOnSuccessListener
     {
 
-        FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
-        public SuccessEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager;
+        public SuccessEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager)
         {
-            this.firebaseAgendaManager = firebaseAgendaManager;
+            this.acquisizioneManager = acquisizioneManager;
         }
 
         public void OnSuccess(Java.Lang.Object result)
@@ -30,10 +30,10 @@ namespace FenneMex.Droid.CloudService.EventListener
     class FailureEventListener : Java.Lang.Object, IOnFailureListener
     {
 
-        FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager;
-        public FailureEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager firebaseAgendaManager)
+        FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager;
+        public FailureEventListener(FenneMex.Interfaces.ICloudAcquisizioneManager acquisizioneManager)
         {
-            this.firebaseAgendaManager = firebaseAgendaManager;
+            this.acquisizioneManager = acquisizioneManager;
         }
 
         public void OnFailure(Java.Lang.Exception e)
