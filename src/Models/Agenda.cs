@@ -17,7 +17,7 @@ namespace FenneMex.Models
         /// Position in the instructor color palette; it wraps after 40 entries, so instructors may
         /// share colors.
         /// </summary>
-        private int index = 0;
+        private int colorIndex = 0;
         private ICalendars _calendarService;
         private readonly ILocalSettingsService _settingsService;
         public SCacheReservations sCacheReservations { get; private set; }
@@ -43,11 +43,11 @@ namespace FenneMex.Models
             // rebuilds of the agenda.
             if (!App.ColoreAgendaIstruttore.ContainsKey(instructor.Id))
             {
-                if(index >= 40)
+                if(colorIndex >= InstructorColors.colors.Length)
                 {
-                    index = 0;
+                    colorIndex = 0;
                 }
-                App.ColoreAgendaIstruttore.Add(instructor.Id, InstructorColors.colors[index++]);
+                App.ColoreAgendaIstruttore.Add(instructor.Id, InstructorColors.colors[colorIndex++]);
             }
             // SortedList.Add throws on a duplicate Id, so callers clear Instructors before
             // rebuilding it.
@@ -118,10 +118,10 @@ namespace FenneMex.Models
             {
                 // The placeholder is kept aside so it survives the Clear below and is re-added
                 // after the real instructors.
-                SyncFusionInstructor NdInstructor = null;
+                SyncFusionInstructor ndInstructor = null;
                 if (Instructors.ContainsKey(0))
                 {
-                    NdInstructor = Instructors[0];
+                    ndInstructor = Instructors[0];
                 }
                 Instructors.Clear();
                 List<ParserJson> instructors = parserJson.GetChildren();
@@ -132,7 +132,7 @@ namespace FenneMex.Models
                     // Throws if the key is not an integer; nothing catches it here.
                     int key = int.Parse(value.GetKey());
 
-                    SyncFusionInstructor syncFunsionInstructor = new SyncFusionInstructor()
+                    SyncFusionInstructor syncFusionInstructor = new SyncFusionInstructor()
                     {
                         Id = key,
                         Name = value.GetStringValue("nome"),
@@ -140,11 +140,11 @@ namespace FenneMex.Models
                         IndicePng = (value.ChildExist("indice_png")) ? 
                         (int)value.GetIntValue("indice_png") : -1
                     };
-                    SetInstructor(syncFunsionInstructor);
+                    SetInstructor(syncFusionInstructor);
                 }
-                if(NdInstructor != null)
+                if(ndInstructor != null)
                 {
-                    SetInstructor(NdInstructor);
+                    SetInstructor(ndInstructor);
                 }
             }
         }
@@ -156,9 +156,9 @@ namespace FenneMex.Models
                 Bookables.Clear();
                 List<ParserJson> candidati = parserJson.GetChildren();
                 
-                foreach (var istruttore in candidati)
+                foreach (var candidato in candidati)
                 {
-                    ParserJson value = istruttore.First();
+                    ParserJson value = candidato.First();
 
                     int key = int.Parse(value.GetKey());
 
@@ -188,7 +188,7 @@ namespace FenneMex.Models
             }
         }
 
-        private Vehicle AddNDVehicle()
+        private Vehicle NdVehicle()
         {
             return new Vehicle()
             {
@@ -199,19 +199,19 @@ namespace FenneMex.Models
             };
         }
 
-        public void BuildVechiclesFromJson(ParserJson parserJson)
+        public void BuildVehiclesFromJson(ParserJson parserJson)
         {
             if (parserJson != null && parserJson.Exists())
             {
-                this.Vehicles.Clear();
-                List<ParserJson> Vehicles = parserJson.GetChildren();
+                Vehicles.Clear();
+                List<ParserJson> vehicles = parserJson.GetChildren();
                 
                 // The "not assigned" vehicle under Id 0 is added first, every time the list is
                 // rebuilt.
-                SetVehicle(AddNDVehicle());
-                foreach (var veicoli in Vehicles)
+                SetVehicle(NdVehicle());
+                foreach (var veicolo in vehicles)
                 {
-                    ParserJson value = veicoli.First();
+                    ParserJson value = veicolo.First();
                     
                     int key = int.Parse(value.GetKey());
 
@@ -361,7 +361,7 @@ namespace FenneMex.Models
 
         internal InfoGuideCandidato GetStoricoGuideCandidato(int idCandidato)
         {
-            InfoGuideCandidato infoGuigeCandidato = new InfoGuideCandidato();
+            InfoGuideCandidato infoGuideCandidato = new InfoGuideCandidato();
             foreach (var reservation in sCacheReservations.ReservationsCached)
             {
                 if (reservation.DravofenCandidateId == idCandidato)
@@ -376,15 +376,15 @@ namespace FenneMex.Models
                     // progress counts as booked.
                     if (reservation.EndTime < DateTime.Now)
                     {
-                        infoGuigeCandidato.reservationsDone.Add(appointmentDetails);
+                        infoGuideCandidato.reservationsDone.Add(appointmentDetails);
                     }
                     else
                     {
-                        infoGuigeCandidato.reservationsBooked.Add(appointmentDetails);
+                        infoGuideCandidato.reservationsBooked.Add(appointmentDetails);
                     }
                 }
             }
-            return infoGuigeCandidato;
+            return infoGuideCandidato;
         }
     }
 }

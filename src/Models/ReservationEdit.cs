@@ -26,8 +26,8 @@ namespace FenneMex.Models
             Orario = first.GetDateTimeValue("orario");
             // A missing id_prenotazione gives id 0.
             IdPrenotazione = new IdReservation(Orario, first.ChildExist("id_prenotazione") ? (int)first.GetIntValue("id_prenotazione") : 0);
-            // A missing tipo_operazione falls back to 4 cast to ETipoOperazione.
-            Tipo_Operazione = (Enum.Enum.ETipoOperazione)(first.ChildExist("tipo_operazione") ? (int)first.GetIntValue("tipo_operazione") : 4);
+            // A missing tipo_operazione falls back to Undefined.
+            Tipo_Operazione = first.ChildExist("tipo_operazione") ? (Enum.Enum.ETipoOperazione)(int)first.GetIntValue("tipo_operazione") : Enum.Enum.ETipoOperazione.Undefined;
         }
 
         internal bool IsSincronization()

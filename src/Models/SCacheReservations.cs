@@ -123,7 +123,7 @@ namespace FenneMex.Models
             int indice = JoinContinuousReservation(reservation);
             if(indice != -1)
             {
-                ReservationsCached.Insert(indice, reservation); ;
+                ReservationsCached.Insert(indice, reservation);
             }
 
             if (reservation.StartTime < StartCacheDate)
@@ -295,10 +295,10 @@ namespace FenneMex.Models
 
 			if (scache == null)
 				return false;
-			var first = this.StartCacheDate == scache.StartCacheDate && EndCacheDate == scache.EndCacheDate && ReservationsCached.Count == scache.ReservationsCached.Count;
+			var sameRangeAndCount = this.StartCacheDate == scache.StartCacheDate && EndCacheDate == scache.EndCacheDate && ReservationsCached.Count == scache.ReservationsCached.Count;
 			
-			if(!first)
-				return first;
+			if(!sameRangeAndCount)
+				return sameRangeAndCount;
             
 			for (var i = 0; i < ReservationsCached.Count; i++)
 			{

@@ -35,9 +35,9 @@ namespace FenneMex.Models
 		{
 			if (json != null && json.Exists())
 			{
-                var candidate = json.GetChildren();
+                var candidates = json.GetChildren();
                 // Each child overwrites the fields, so with several children the last one wins.
-                foreach(var currentCandidate in candidate)
+                foreach(var currentCandidate in candidates)
                 {
                     // First() throws on a child that has no entries.
                     var first = currentCandidate.First();

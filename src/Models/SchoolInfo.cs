@@ -28,10 +28,10 @@ namespace FenneMex.Models
 
 		public SchoolInfo(ParserJson json) : this()
 		{
-			BuildSchollInfoFromJson(json);
+			BuildSchoolInfoFromJson(json);
 		}
 
-		private void BuildSchollInfoFromJson(ParserJson json)
+		private void BuildSchoolInfoFromJson(ParserJson json)
 		{
 			// Only keys present in the JSON overwrite the -1 defaults.
 			if (json != null && json.Exists())

@@ -42,24 +42,19 @@ namespace FenneMex.Utils
 				// of read as a scalar.
 				if (nodo.HasChildren())
 				{
-					var t = nodo.ToJObject();
-					json.Add(nodo.GetKey(), t);
+					json.Add(nodo.GetKey(), nodo.ToJObject());
 				} else if (nodo.IsString())
 				{
-					var t = nodo.GetStringValue(true);
-					json.Add(nodo.GetKey(), t);
+					json.Add(nodo.GetKey(), nodo.GetStringValue(true));
 				} else if (nodo.IsBool())
 				{
-					var t = nodo.GetBoolValue(true);
-					json.Add(nodo.GetKey(), t);
+					json.Add(nodo.GetKey(), nodo.GetBoolValue(true));
 				} else if (nodo.IsLong())
 				{
-					var t = nodo.GetLongValue(true);
-					json.Add(nodo.GetKey(), t);
+					json.Add(nodo.GetKey(), nodo.GetLongValue(true));
 				} else if (nodo.IsDouble())
 				{
-					var t = nodo.GetDoubleValue(true);
-					json.Add(nodo.GetKey(), t);
+					json.Add(nodo.GetKey(), nodo.GetDoubleValue(true));
 				}
 			}
 			return json;
@@ -69,11 +64,10 @@ namespace FenneMex.Utils
 		{
 			JObject obj = new JObject();
 			var type = nodo.GetValue(true).GetType();
-			Java.Lang.String T = new Java.Lang.String();
-			if (type == T.GetType())
+			Java.Lang.String sample = new Java.Lang.String();
+			if (type == sample.GetType())
 			{
-				var t = nodo.GetStringValue(true);
-				obj.Add(nodo.GetKey(), t);
+				obj.Add(nodo.GetKey(), nodo.GetStringValue(true));
 			}
 			return obj;
 		}
@@ -84,30 +78,30 @@ namespace FenneMex.Utils
 		/// </summary>
 		public bool IsString()
 		{
-			var t = GetTypeValue();
-			Java.Lang.String T = new Java.Lang.String();
-			return t == T.GetType();
+			var valueType = GetTypeValue();
+			Java.Lang.String sample = new Java.Lang.String();
+			return valueType == sample.GetType();
 		}
 
 		public bool IsBool()
 		{
-			var t = GetTypeValue();
-			Java.Lang.Boolean T = new Java.Lang.Boolean(true);
-			return t == T.GetType();
+			var valueType = GetTypeValue();
+			Java.Lang.Boolean sample = new Java.Lang.Boolean(true);
+			return valueType == sample.GetType();
 		}
 
 		public bool IsLong()
 		{
-			var t = GetTypeValue();
-			Java.Lang.Long T = new Java.Lang.Long(1);
-			return t == T.GetType();
+			var valueType = GetTypeValue();
+			Java.Lang.Long sample = new Java.Lang.Long(1);
+			return valueType == sample.GetType();
 		}
 
 		public bool IsDouble()
 		{
-			var t = GetTypeValue();
-			Java.Lang.Double T = new Java.Lang.Double(1.0);
-			return t == T.GetType();
+			var valueType = GetTypeValue();
+			Java.Lang.Double sample = new Java.Lang.Double(1.0);
+			return valueType == sample.GetType();
 		}
 
 		public bool HasChildren()
@@ -170,18 +164,17 @@ namespace FenneMex.Utils
 		/// </summary>
 		public DateTime GetDateTimeValue(bool useExportFormat)
 		{
-			var d = GetStringValue(useExportFormat);
-			return DateTime.Parse(d);
+			return DateTime.Parse(GetStringValue(useExportFormat));
 		}
 
 		public List<CrossDataSnapshot> GetChildren()
 		{
-			List<CrossDataSnapshot> Children = new List<CrossDataSnapshot>();
+			List<CrossDataSnapshot> children = new List<CrossDataSnapshot>();
 			foreach (var item in _dataSnapshot.Children.ToEnumerable())
 			{
-				Children.Add(new CrossDataSnapshot(item));
+				children.Add(new CrossDataSnapshot(item));
 			}
-			return Children;
+			return children;
 		}
 	}
 }

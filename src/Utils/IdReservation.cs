@@ -38,9 +38,9 @@ namespace FenneMex.Utils
         /// </summary>
         public void AddIdReservation(IdReservation idReservation)
         {
-            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazioni in idReservation.idList)
+            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazione in idReservation.idList)
             {
-                idList[prenotazioni.Key] = prenotazioni.Value;
+                idList[prenotazione.Key] = prenotazione.Value;
             }
         }
 
@@ -80,9 +80,9 @@ namespace FenneMex.Utils
         /// </summary>
         public bool HasCommonReservationId(IdReservation idReservation)
         {
-            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazioni in idReservation.idList)
+            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazione in idReservation.idList)
             {
-                int id = prenotazioni.Value.Id;
+                int id = prenotazione.Value.Id;
                 if (HasCommonReservationId(id))
                 {
                     return true;
@@ -93,9 +93,9 @@ namespace FenneMex.Utils
         
         public bool HasCommonReservationId(int idReservation)
         {
-            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazioni in idList)
+            foreach (KeyValuePair<DateTime, InfoGuidaContinua> prenotazione in idList)
             {
-                if (prenotazioni.Value.Id == idReservation)
+                if (prenotazione.Value.Id == idReservation)
                 {
                     return true;
                 }
@@ -117,13 +117,13 @@ namespace FenneMex.Utils
         {
             string notes = string.Empty;
             int i = 0;
-            int Count = idList.Count - 1;
+            int lastIndex = idList.Count - 1;
             foreach (var item in idList)
             {
                 if (!string.IsNullOrEmpty(item.Value.Note))
                 {
                     notes += item.Value.Note;
-                    if (i < Count)
+                    if (i < lastIndex)
                     {
                         notes += "\n\r";
                     }

@@ -21,27 +21,27 @@ namespace FenneMex.Utils
         /// </summary>
         public float ScaleFactor(int height, int width)
         {
-            float compress = 0.75f;
-            float compress1 = 0.50f;
-            float compress2 = 0.25f;
+            float threeQuarters = 0.75f;
+            float half = 0.50f;
+            float quarter = 0.25f;
 
-            int TO_MEGABYTE = 1000000;
+            int PIXELS_PER_MEGAPIXEL = 1000000;
 
-            if (CurrentSize(height, width) / TO_MEGABYTE <= 6)
+            if (CurrentSize(height, width) / PIXELS_PER_MEGAPIXEL <= 6)
             {
                 return 1;
             }
 
-            if (CurrentSize(height, width, compress) / TO_MEGABYTE <= 6)
+            if (CurrentSize(height, width, threeQuarters) / PIXELS_PER_MEGAPIXEL <= 6)
             {
-                return compress;
+                return threeQuarters;
             }
 
-            if (CurrentSize(height, width, compress1) / TO_MEGABYTE <= 6)
+            if (CurrentSize(height, width, half) / PIXELS_PER_MEGAPIXEL <= 6)
             {
-                return compress1;
+                return half;
             }
-            return compress2;
+            return quarter;
         }
 
         /// <summary>

@@ -13,9 +13,9 @@ namespace FenneMex.Utils
     {
         private JObject _jsonData;
 
-        public ParserJson(JObject _jsonData)
+        public ParserJson(JObject jsonData)
         {
-            this._jsonData = _jsonData ?? new JObject();
+            this._jsonData = jsonData ?? new JObject();
         }
 
         public ParserJson()
@@ -169,17 +169,17 @@ namespace FenneMex.Utils
 
         public List<ParserJson> GetChildren()
         {
-            List<ParserJson> Children = new List<ParserJson>();
+            List<ParserJson> result = new List<ParserJson>();
             if (_jsonData.Count > 0)
             {
                 var children = _jsonData.Children();
                 foreach (var itm in children)
                 {
 					// Each child property is wrapped in its own single-property object.
-					Children.Add(new ParserJson(new JObject(itm)));
+					result.Add(new ParserJson(new JObject(itm)));
                 }
             }
-            return Children;
+            return result;
         }
 
 		public Dictionary<int, string> ToDictionaryKeysAsIntValuesAsString(string jsonString)

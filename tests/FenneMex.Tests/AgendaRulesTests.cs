@@ -43,9 +43,9 @@ namespace FenneMex.Tests
         public void RebuiltVehiclesStartWithTheUnassignedOneAndDescribeThemselvesByTheirParts()
         {
             var agenda = NewAgenda();
-            agenda.BuildVechiclesFromJson(new ParserJson("{ \"1\": { \"desc\": \"Vecchia\" } }"));
+            agenda.BuildVehiclesFromJson(new ParserJson("{ \"1\": { \"desc\": \"Vecchia\" } }"));
 
-            agenda.BuildVechiclesFromJson(new ParserJson("{ \"4\": { \"desc\": \"Fiat Panda\", \"targa\": \"AB123CD\", \"indice_png\": 1 },"
+            agenda.BuildVehiclesFromJson(new ParserJson("{ \"4\": { \"desc\": \"Fiat Panda\", \"targa\": \"AB123CD\", \"indice_png\": 1 },"
                 + " \"5\": { \"desc\": \"Moto\" }, \"6\": { \"targa\": \"EF456GH\" }, \"8\": { } }"));
 
             Assert.Equal(new[] { 0, 4, 5, 6, 8 }, agenda.Vehicles.Keys);

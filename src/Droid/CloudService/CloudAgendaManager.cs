@@ -361,7 +361,7 @@ namespace FenneMex.Droid.CloudService
                 }
                 else
                 {
-                    _agenda.BuildVechiclesFromJson(eventArgs.ParserJson);
+                    _agenda.BuildVehiclesFromJson(eventArgs.ParserJson);
                     OnVehicleChanged(this, new VehicleEventArgs(_agenda.Vehicles));
                 }
             }
