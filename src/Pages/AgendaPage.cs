@@ -149,8 +149,8 @@ namespace FenneMex.Pages
                     // It sits outside any name check, so it runs on every property change: the
                     // collection handler is removed first, and stays attached once.
                     AgendaIstruttore.SelectedResources = this.ViewModel.SelectedInstructor;
-                    (AgendaIstruttore.SelectedResources).CollectionChanged -= SelectedResources_CollectionChanged;
-                    (AgendaIstruttore.SelectedResources).CollectionChanged += SelectedResources_CollectionChanged;
+                    AgendaIstruttore.SelectedResources.CollectionChanged -= SelectedResources_CollectionChanged;
+                    AgendaIstruttore.SelectedResources.CollectionChanged += SelectedResources_CollectionChanged;
 
                     // IsRunning turning false replaces the whole page with the retry screen. The
                     // retry button handler then restores the loading state.
@@ -213,10 +213,10 @@ namespace FenneMex.Pages
 
         void CloseImage_Clicked()
         {
-            CloseAgendaSelectorDrawer();
+            ToggleAgendaSelectorDrawer();
         }
 
-        void CloseAgendaSelectorDrawer()
+        void ToggleAgendaSelectorDrawer()
         {
             agendaNavigationDrawer.ToggleDrawer();
         }
@@ -294,7 +294,7 @@ namespace FenneMex.Pages
             // Syncs the picker with the current view before toggling, so its index matches the
             // ScheduleView enum order.
             calendarDrawer.agendaPicker.SelectedIndex = (int)AgendaIstruttore.ScheduleView;
-            CloseAgendaSelectorDrawer();
+            ToggleAgendaSelectorDrawer();
         }
 
         void ShowHideInstructors_Clicked(object sender, EventArgs e)

@@ -137,7 +137,7 @@ namespace FenneMex.Pages
         /// <summary>
         /// The message may wrap to at most three lines under the indicator.
         /// </summary>
-        private StackLayout BuildLayoutWithoutTicket(bool isIndicatorAnimated, string messaggeText)
+        private StackLayout BuildLayoutWithoutTicket(bool isIndicatorAnimated, string messageText)
         {
             var busyIndicator = new SfBusyIndicator()
             {
@@ -153,7 +153,7 @@ namespace FenneMex.Pages
             {
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
-                Text = messaggeText,
+                Text = messageText,
                 TextColor = SColor.DarkMaterial,
                 FontSize = 20,
                 MaxLines = 3

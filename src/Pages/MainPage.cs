@@ -58,7 +58,7 @@ namespace FenneMex.Pages
             homeContent.RowDefinitions.Add(secondRow);
 
             AddListenerForTappedEventOnAgendaViewCell();
-            AddListenerForTappedEventOnRetriveCandidateDataViewCell();
+            AddListenerForTappedEventOnRetrieveCandidateDataViewCell();
             AddListenerForTappedEventOnDravofenSupportCell();
             AddListenerForTappedEventOnSettingViewCell();
             AddListenerForTappedEventOnDRAVOFENAuth();
@@ -127,7 +127,7 @@ namespace FenneMex.Pages
             ViewModel.OpenDravofenSupportCommand.Execute(null);
         }
 
-        private void AddListenerForTappedEventOnRetriveCandidateDataViewCell()
+        private void AddListenerForTappedEventOnRetrieveCandidateDataViewCell()
         {
             if (Device.RuntimePlatform == Device.Android)
             {

@@ -49,7 +49,7 @@ namespace FenneMex.Pages
             mainGrid.RowDefinitions.Add(row1);
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            Label penWidthTitleLabel = new Label
+            Label maxWidthLabel = new Label
             {
                 Text = "Spessore Massimo",
                 HorizontalOptions = LayoutOptions.Center,
@@ -67,7 +67,7 @@ namespace FenneMex.Pages
                 Source = "ic_increase_font.png"
             };
 
-            Label penWidthPointLabel = new Label
+            Label minWidthLabel = new Label
             {
                 Text = "Spessore minimo",
                 HorizontalOptions = LayoutOptions.Center,
@@ -87,12 +87,12 @@ namespace FenneMex.Pages
 
             StackLayout stackMax = new StackLayout
             {
-                Children = { increaseIconImage, penWidthTitleLabel }
+                Children = { increaseIconImage, maxWidthLabel }
             };
 
             StackLayout stackMin = new StackLayout
             {
-                Children = { decreaseIconImage, penWidthPointLabel }
+                Children = { decreaseIconImage, minWidthLabel }
             };
 
             canvasView = new SKCanvasView();

@@ -55,9 +55,9 @@ namespace FenneMex.Pages
         {
             // Centre of the surface in device pixels. Integer division drops the half pixel on odd
             // sizes.
-            var canvasHeight = e.Info.Height / 2;
-            var canvasWidth = e.Info.Width / 2;
-            double side;
+            var centerY = e.Info.Height / 2;
+            var centerX = e.Info.Width / 2;
+            int halfSide;
             //Can't see the entire view so we reduce the size of the rectangle(divide it)
             if (e.Info.Height > e.Info.Width)
             {
@@ -65,18 +65,16 @@ namespace FenneMex.Pages
                 // short edges. On a 1080x1920 surface this gives (1920-1080)/1.5 = 560, so the
                 // corners sit 560 px from the centre. A square surface gives 0, and all four
                 // corners collapse onto the centre.
-                side = (int)((e.Info.Height - e.Info.Width) / 1.5);
+                halfSide = (int)((e.Info.Height - e.Info.Width) / 1.5);
             }
             else
             {
-                side = (int)((e.Info.Width - e.Info.Height) / 1.5);
+                halfSide = (int)((e.Info.Width - e.Info.Height) / 1.5);
             }
             //Multiplier for density independency
             var multiplier = e.Info.Width / e.Surface.Canvas.DeviceClipBounds.Width;
             // The corner offsets below are fixed pixel values (100 long, 10 thick), so only the
             // stroke width scales with density.
-            int s = (int)side;
-
             var canvas = e.Surface.Canvas;
             // Clears the previous frame so the guide does not leave traces when the surface is
             // repainted at a new size.
@@ -93,8 +91,8 @@ namespace FenneMex.Pages
             var path = new SKPath();
 
             //Top Left corner
-            var x = (canvasWidth - s);
-            var y = (canvasHeight - s);
+            var x = (centerX - halfSide);
+            var y = (centerY - halfSide);
             // Each corner is an L outline 100 px long and 10 px thick. The stroke and fill turn it
             // into a solid bracket.
             path.MoveTo(x, y);
@@ -111,8 +109,8 @@ namespace FenneMex.Pages
             path.LineTo(x, y);
 
             //Top Right corner
-            var x1 = (canvasWidth + s);
-            var y1 = (canvasHeight - s);
+            var x1 = (centerX + halfSide);
+            var y1 = (centerY - halfSide);
             path.MoveTo(x1, y1);
             path.LineTo(x1 - 100, y1);
             path.MoveTo(x1 - 100, y1);
@@ -127,8 +125,8 @@ namespace FenneMex.Pages
             path.LineTo(x1, y1);
 
             //Bottom right corner
-            var x2 = (canvasWidth + s);
-            var y2 = (canvasHeight + s);
+            var x2 = (centerX + halfSide);
+            var y2 = (centerY + halfSide);
             path.MoveTo(x2, y2);
             path.LineTo(x2 - 100, y2);
             path.MoveTo(x2 - 100, y2);
@@ -143,8 +141,8 @@ namespace FenneMex.Pages
             path.LineTo(x2, y2);
 
             //Bottom left corner
-            var x3 = (canvasWidth - s);
-            var y3 = (canvasHeight + s);
+            var x3 = (centerX - halfSide);
+            var y3 = (centerY + halfSide);
             path.MoveTo(x3, y3);
             path.LineTo(x3 + 100, y3);
             path.MoveTo(x3 + 100, y3);

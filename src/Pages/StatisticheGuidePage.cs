@@ -153,7 +153,7 @@ namespace FenneMex.Pages
         /// Builds one lesson cell. The left column shows the day number above the short month name.
         /// The right column shows the time, a separator, the instructor and the vehicle.
         /// </summary>
-        private StackLayout GetLayoutCella(AppointmentDetails statsGuidaCell)
+        private StackLayout GetLayoutCella(AppointmentDetails appointmentDetails)
         {
             var mainLayout = new StackLayout()
             {
@@ -161,7 +161,7 @@ namespace FenneMex.Pages
             };
 
             //Coluna 1
-            var guidaGiorno = new SLabelCell(statsGuidaCell.DayNumber.ToString())
+            var guidaGiorno = new SLabelCell(appointmentDetails.DayNumber.ToString())
             {
                 FontSize = 24,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -169,13 +169,13 @@ namespace FenneMex.Pages
                 FontAttributes = FontAttributes.Bold
             };
 
-            var guidaNomeMese = new SLabelCell(statsGuidaCell.NameOfMonthShorted)
+            var guidaNomeMese = new SLabelCell(appointmentDetails.NameOfMonthShorted)
             {
                 HorizontalTextAlignment = TextAlignment.Center,
                 TextColor = SColor.Black
             };
 
-            var guidaOra = new SLabelCell(statsGuidaCell.DriveTime) { TextColor = SColor.Black };
+            var guidaOra = new SLabelCell(appointmentDetails.DriveTime) { TextColor = SColor.Black };
 
             var infoGui = new StackLayout()
             {
@@ -209,8 +209,8 @@ namespace FenneMex.Pages
                             Graphics.MakeLine(),
 
 
-                            new SLabelCell(statsGuidaCell.InstructorName),
-                            new SLabelCell(statsGuidaCell.VehicleInfo),
+                            new SLabelCell(appointmentDetails.InstructorName),
+                            new SLabelCell(appointmentDetails.VehicleInfo),
                         }
                     }
                 }

@@ -712,22 +712,22 @@ namespace FenneMex.ViewModels
         internal int _lastScheduleView = -1;
 
         /// <summary>
-        /// Adds or removes the instructor index found for the tapped item, then persists the whole
-        /// set; when no index is found (-1) the set is unchanged but still saved.
+        /// Adds or removes the instructor id found for the tapped item, then persists the whole
+        /// set; when no id is found (-1) the set is unchanged but still saved.
         /// </summary>
         public void CheckInstructorItem(ICollection collection, EInstructorsType eInstructor)
         {
-            int totalIndex = _InstructorManager.GetInstructorItem(collection);
+            int instructorId = _InstructorManager.GetInstructorItem(collection);
 
-            if (totalIndex != -1)
+            if (instructorId != -1)
             {
                 if (eInstructor == EInstructorsType.New)
                 {
-                    currentSelectedInstructor.Add(totalIndex);
+                    currentSelectedInstructor.Add(instructorId);
                 }
                 else
                 {
-                    currentSelectedInstructor.Remove(totalIndex);
+                    currentSelectedInstructor.Remove(instructorId);
                 }
             }
 
@@ -743,9 +743,9 @@ namespace FenneMex.ViewModels
             string value = "";
             if (currentSelectedInstructor.Count > 0)
             {
-                foreach (int index in currentSelectedInstructor)
+                foreach (int instructorId in currentSelectedInstructor)
                 {
-                    value += index.ToString() + " ";
+                    value += instructorId.ToString() + " ";
                 }
             }
 

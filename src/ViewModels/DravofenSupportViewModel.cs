@@ -124,13 +124,13 @@ namespace FenneMex.ViewModels
                 case EStatoSegnalazione.NonImpostato:
                     return "white";
                 case EStatoSegnalazione.Info:
-                    return FenneMex.Utils.SColorString.SegnalazioneInformazione.ToString();
+                    return FenneMex.Utils.SColorString.SegnalazioneInformazione;
                 case EStatoSegnalazione.Attenzione:
-                    return FenneMex.Utils.SColorString.SegnalazioneAttenzione.ToString();
+                    return FenneMex.Utils.SColorString.SegnalazioneAttenzione;
                 case EStatoSegnalazione.Problema:
-                    return FenneMex.Utils.SColorString.SegnalazioneProblema.ToString();
+                    return FenneMex.Utils.SColorString.SegnalazioneProblema;
                 case EStatoSegnalazione.Risolto:
-                    return FenneMex.Utils.SColorString.SegnalazioneRisolto.ToString();
+                    return FenneMex.Utils.SColorString.SegnalazioneRisolto;
                 default:
                     return "white";
             }

@@ -87,10 +87,10 @@ namespace FenneMex.ViewModels
             return !string.IsNullOrEmpty(SettingsService.GetString("DeviceNameIdKey"));
         }
 
-        internal void UpdateDeviceName(string _deviceName)
+        internal void UpdateDeviceName(string deviceName)
         {
-            SettingsService.SetString("DeviceNameIdKey", _deviceName);
-            DeviceName = _deviceName;
+            SettingsService.SetString("DeviceNameIdKey", deviceName);
+            DeviceName = deviceName;
         }
 
         #region Custom Page

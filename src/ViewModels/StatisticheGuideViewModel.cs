@@ -49,7 +49,7 @@ namespace FenneMex.ViewModels
         {
             GetReservationsByIdDravofen(idDravofen);
 
-            CrossAgendaManager.Current.OnReservationByIdDravofenChanged += Current_OnReservationByIdDravofenChanged; ;
+            CrossAgendaManager.Current.OnReservationByIdDravofenChanged += Current_OnReservationByIdDravofenChanged;
         }
 
         internal void GetReservationsByIdDravofen(int idDravofen)

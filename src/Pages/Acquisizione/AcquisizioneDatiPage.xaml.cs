@@ -16,7 +16,7 @@ namespace FenneMex.Pages.Acquisizione
     public class AcquisizioneDatiPage : BasePage
     {
         private const string _waitingMessage = "Dispositivo pronto per l'acquisizione dei dati";
-        Label deviceName;
+        Label deviceNameLabel;
         SfNavigationDrawer _navigationAcquisizioneDrawer = null;
         public AcquisizioneDatiViewModel ViewModel { get => BindingContext as AcquisizioneDatiViewModel; }
 
@@ -250,15 +250,15 @@ namespace FenneMex.Pages.Acquisizione
 
                 // Recreated on every call and bound to DeviceName, so the field always points to
                 // the label of the latest waiting view.
-                deviceName = new Label
+                deviceNameLabel = new Label
                 {
                     TextColor = Color.White,
                     FontSize = Device.Idiom == TargetIdiom.Phone ? 28 : 40,
                     FontAttributes = FontAttributes.Bold,
                 };
-                deviceName.SetBinding(Label.TextProperty, nameof(ViewModel.DeviceName));
+                deviceNameLabel.SetBinding(Label.TextProperty, nameof(ViewModel.DeviceName));
 
-                layout.Children.Add(deviceName);
+                layout.Children.Add(deviceNameLabel);
 
                 var label = new Label
                 {

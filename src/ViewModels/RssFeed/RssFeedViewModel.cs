@@ -92,18 +92,18 @@ namespace FenneMex.ViewModels.RssFeed
                 {
                     try
                     {
-                        var req = request.EndGetResponse(args);
+                        var response = request.EndGetResponse(args);
 
                         var rss = new XmlDocument();
                         // Clearing the resolver stops LoadXml from fetching external DTDs or entities
                         // named in the downloaded feed.
                         rss.XmlResolver = null;
-                        var sr = new System.IO.StreamReader(req.GetResponseStream()).ReadToEnd();
+                        var feedXml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                         // Closing the response gives its connection back; an open one holds one of the
                         // few connections allowed to the host, and later requests to it wait for ever.
-                        req.Close();
+                        response.Close();
 
-                        rss.LoadXml(sr);
+                        rss.LoadXml(feedXml);
                         // This matches every "item" element at any depth, in document order; a feed
                         // with none yields an empty list.
                         XmlNodeList nodes = rss.GetElementsByTagName("item");
