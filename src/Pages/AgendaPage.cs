@@ -325,7 +325,7 @@ namespace FenneMex.Pages
 
             // The stored height is always refreshed for the new orientation, but it is only
             // applied when the strip is visible, so a hidden strip stays hidden.
-            _heightResourceView = AgendaIstruttore.SetResourceViewHeightByDeviceResolution(currentOrientationValue);
+            _heightResourceView = AgendaIstruttore.GetResourceViewHeightByDeviceResolution(currentOrientationValue);
             if (AgendaIstruttore.ResourceViewHeight != 0)
             {
                 AgendaIstruttore.ResourceViewHeight = _heightResourceView;

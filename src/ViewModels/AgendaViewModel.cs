@@ -421,7 +421,7 @@ namespace FenneMex.ViewModels
                 if (!taskCompleted)
                 {
                     taskCompleted = true;
-                    popupPage.PageClosedTaskCompletionSource.SetResult(((PopupGoToDateView)sender)._dateTime);
+                    popupPage.PageClosedTaskCompletionSource.SetResult(((PopupGoToDateView)sender).SelectedDate);
                 }
             };
 

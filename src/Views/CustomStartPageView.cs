@@ -9,7 +9,7 @@ namespace FenneMex.Views
 {
      public class CustomStartPageView : BasePage
     {
-        private string customPageDescritionText = "Seleziona di seguito la pagina d'avvio dell'applicazione";
+        private string customPageDescriptionText = "Seleziona di seguito la pagina d'avvio dell'applicazione";
 
         /// <summary>
         /// The index in this list is the value saved as StartPage, so reordering entries changes
@@ -40,7 +40,7 @@ namespace FenneMex.Views
             customRadioGroup.CheckedChanged += RadioGroup_CheckedChanged;
 
 
-            Label customDescriptionLabel = new Label() { Text = customPageDescritionText ,HorizontalOptions = LayoutOptions.CenterAndExpand, TextColor = SColor.SuperDarkGrey, FontSize = Device.Idiom == TargetIdiom.Phone ? 12 : 20 };
+            Label customDescriptionLabel = new Label() { Text = customPageDescriptionText ,HorizontalOptions = LayoutOptions.CenterAndExpand, TextColor = SColor.SuperDarkGrey, FontSize = Device.Idiom == TargetIdiom.Phone ? 12 : 20 };
 
             Frame customFrame = new Frame()
             {

@@ -67,14 +67,14 @@ namespace FenneMex.Views
 
             // The vehicle id picks the icon image; the path is resolved per OS before it is turned
             // into an ImageSource.
-            vehicleImage.Source = (ImageSource)MediaService.ResolveOSImagePath(ImageManager.GetImageVehicle(scheduleAppointment.PngVehicleId));
+            vehicleImage.Source = MediaService.ResolveOSImagePath(ImageManager.GetImageVehicle(scheduleAppointment.PngVehicleId));
 
-            var bindingLabel = new Xamarin.Forms.FormattedString();
-            bindingLabel.Spans.Add(new Span { Text = scheduleAppointment.Subject,
+            var formattedText = new Xamarin.Forms.FormattedString();
+            formattedText.Spans.Add(new Span { Text = scheduleAppointment.Subject,
                                                                      FontAttributes = FontAttributes.Bold,
                                                                      FontSize = 12
             });
-            bindingLabel.Spans.Add(new Span
+            formattedText.Spans.Add(new Span
             {
                 Text = $" {scheduleAppointment.Notes}",
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label))
@@ -90,7 +90,7 @@ namespace FenneMex.Views
                 {
                     new Label
                     {
-                        FormattedText = bindingLabel,
+                        FormattedText = formattedText,
                         TextColor = Color.WhiteSmoke
 
                     },

@@ -21,7 +21,7 @@ namespace FenneMex.Views
             // FirstDayOfWeek is set to 2, so weeks are meant to start on Monday.
             FirstDayOfWeek = 2;
 
-            ResourceViewHeight = SetResourceViewHeightByDeviceResolution(currentOrientationValue);
+            ResourceViewHeight = GetResourceViewHeightByDeviceResolution(currentOrientationValue);
 
             ResourceViewSettings = new ResourceViewSettings()
             {
@@ -62,9 +62,9 @@ namespace FenneMex.Views
         /// of 100. Example: a height of 1400 gives 200; a width of 560 gives 80, which is raised to
         /// 100.
         /// </summary>
-        internal int SetResourceViewHeightByDeviceResolution(EOrientationValue currentOrientationValue)
+        internal int GetResourceViewHeightByDeviceResolution(EOrientationValue currentOrientationValue)
         {
-            int instructorsSize = (int)currentOrientationValue == (int)EOrientationValue.Portrait ? (int)App.DisplayScreenHeight / 7 : (int)App.DisplayScreenWidth / 7;
+            int instructorsSize = currentOrientationValue == EOrientationValue.Portrait ? (int)App.DisplayScreenHeight / 7 : (int)App.DisplayScreenWidth / 7;
 
             return instructorsSize >= MinInstructorsSize ? instructorsSize : MinInstructorsSize;
         }

@@ -38,11 +38,11 @@ namespace FenneMex.Views.Acquisizione
             RowDefinitions.Add(rowPhoto);
 
             // Width of each dot column, in device-independent units.
-            double _w = (double)25;
+            double dotColumnWidth = 25;
 
             PhotoImage = new Image { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, Aspect = Aspect.AspectFit };
 
-            ColumnDefinition colWidth = new ColumnDefinition { Width = _w };
+            ColumnDefinition colWidth = new ColumnDefinition { Width = dotColumnWidth };
             loadingIndicator = new Grid { IsVisible = false, ColumnSpacing = 2, HorizontalOptions = LayoutOptions.Center, ColumnDefinitions = { colWidth, colWidth, colWidth } };
             Label label = new Label { HorizontalOptions = LayoutOptions.Center, HorizontalTextAlignment = TextAlignment.Center, Text = "Invio dei dati in corso..." };
 

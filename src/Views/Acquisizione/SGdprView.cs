@@ -110,7 +110,7 @@ namespace FenneMex.Views.Acquisizione
             ConsensoDidatticoRadioGroup.HorizontalOptions = LayoutOptions.FillAndExpand;
             ConsensoDidatticoRadioGroup.Orientation = StackOrientation.Horizontal;
 
-            SfRadioButton ConsensoDidatticoNEGatoElement = new SfRadioButton
+            SfRadioButton ConsensoDidatticoNegatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Nego il consenso",
@@ -120,7 +120,7 @@ namespace FenneMex.Views.Acquisizione
                 UncheckedColor = SColor.BlueDravofenColor,
                 TextColor = SColor.SuperDarkGrey
             };
-            SfRadioButton ConsensoDidatticoGatoElement = new SfRadioButton
+            SfRadioButton ConsensoDidatticoDatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Do il consenso",
@@ -133,14 +133,14 @@ namespace FenneMex.Views.Acquisizione
             // The "give consent" button is added before the "refuse consent" button, so giving
             // consent appears first, on the left, even though the refuse button is declared first.
             // The same order is repeated in all three groups.
-            ConsensoDidatticoRadioGroup.Children.Add(ConsensoDidatticoGatoElement);
-            ConsensoDidatticoRadioGroup.Children.Add(ConsensoDidatticoNEGatoElement);
+            ConsensoDidatticoRadioGroup.Children.Add(ConsensoDidatticoDatoElement);
+            ConsensoDidatticoRadioGroup.Children.Add(ConsensoDidatticoNegatoElement);
 
             ConsensoRinnovoRadioGroup = new SfRadioGroup();
             ConsensoRinnovoRadioGroup.HorizontalOptions = LayoutOptions.FillAndExpand;
             ConsensoRinnovoRadioGroup.Orientation = StackOrientation.Horizontal;
 
-            SfRadioButton ConsensoRinnovoNEGatoElement = new SfRadioButton
+            SfRadioButton ConsensoRinnovoNegatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Nego il consenso",
@@ -150,7 +150,7 @@ namespace FenneMex.Views.Acquisizione
                 UncheckedColor = SColor.BlueDravofenColor,
                 TextColor = SColor.SuperDarkGrey
             };
-            SfRadioButton ConsensoRinnovoGatoElement = new SfRadioButton
+            SfRadioButton ConsensoRinnovoDatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Do il consenso",
@@ -160,14 +160,14 @@ namespace FenneMex.Views.Acquisizione
                 UncheckedColor = SColor.BlueDravofenColor,
                 TextColor = SColor.SuperDarkGrey
             };
-            ConsensoRinnovoRadioGroup.Children.Add(ConsensoRinnovoGatoElement);
-            ConsensoRinnovoRadioGroup.Children.Add(ConsensoRinnovoNEGatoElement);
+            ConsensoRinnovoRadioGroup.Children.Add(ConsensoRinnovoDatoElement);
+            ConsensoRinnovoRadioGroup.Children.Add(ConsensoRinnovoNegatoElement);
 
             ConsensoFotoRadioGroup = new SfRadioGroup();
             ConsensoFotoRadioGroup.HorizontalOptions = LayoutOptions.FillAndExpand;
             ConsensoFotoRadioGroup.Orientation = StackOrientation.Horizontal;
 
-            SfRadioButton ConsensoFotoNEGatoElement = new SfRadioButton
+            SfRadioButton ConsensoFotoNegatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Nego il consenso",
@@ -177,7 +177,7 @@ namespace FenneMex.Views.Acquisizione
                 UncheckedColor = SColor.BlueDravofenColor,
                 TextColor = SColor.SuperDarkGrey
             };
-            SfRadioButton ConsensoFotoGatoElement = new SfRadioButton
+            SfRadioButton ConsensoFotoDatoElement = new SfRadioButton
             {
                 FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 Text = "Do il consenso",
@@ -187,8 +187,8 @@ namespace FenneMex.Views.Acquisizione
                 UncheckedColor = SColor.BlueDravofenColor,
                 TextColor = SColor.SuperDarkGrey
             };
-            ConsensoFotoRadioGroup.Children.Add(ConsensoFotoGatoElement);
-            ConsensoFotoRadioGroup.Children.Add(ConsensoFotoNEGatoElement);
+            ConsensoFotoRadioGroup.Children.Add(ConsensoFotoDatoElement);
+            ConsensoFotoRadioGroup.Children.Add(ConsensoFotoNegatoElement);
 
             // The order of these children fixes the on-screen order: each label sits directly
             // above its own radio group.
@@ -213,9 +213,8 @@ namespace FenneMex.Views.Acquisizione
                 Content = checkboxStackLayout
             };
 
-            // The literals "AVANTI" and "Indietro" must match exactly for TabbarSignatureView to
-            // swap them for AppSettings tags. This assumes TabBarView applies the same check,
-            // which is not shown here.
+            // TabBarView swaps the literal "Indietro" for its AppSettings tag and shows "AVANTI" as
+            // given; TabbarSignatureView swaps both.
             tabBar = new TabBarView("CONSENSI GDPR", "AVANTI", "Indietro");
 
             Children.Add(tabBar, 0, 0);

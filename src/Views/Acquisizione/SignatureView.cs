@@ -29,7 +29,7 @@ namespace FenneMex.Views.Acquisizione
         {
             Style = SKPaintStyle.Stroke,
             Color = SKColors.Black,
-            StrokeWidth = (float)SettingsService.AppSettings.StrokeWidth,
+            StrokeWidth = SettingsService.AppSettings.StrokeWidth,
             StrokeCap = SKStrokeCap.Round,
             StrokeJoin = SKStrokeJoin.Round
         };
@@ -97,7 +97,7 @@ namespace FenneMex.Views.Acquisizione
         {
             // The band is one fifth of the canvas width tall and centred vertically. For a
             // 1000x800 px canvas: rectHeight 200, yCenter 400, so the band runs from y 300 to 500.
-            rectHeight = this.canvasView.CanvasSize.Width / (float)5.0;
+            rectHeight = this.canvasView.CanvasSize.Width / 5f;
             yCenter = this.canvasView.CanvasSize.Height / 2;
             yDelta = rectHeight / 2;
 
@@ -156,10 +156,10 @@ namespace FenneMex.Views.Acquisizione
             // Picks up a stroke width changed in settings since the paint was created. All
             // existing strokes are redrawn with the new width.
             if (paint.StrokeWidth != SettingsService.AppSettings.StrokeWidth)
-                paint.StrokeWidth = (float)SettingsService.AppSettings.StrokeWidth;
+                paint.StrokeWidth = SettingsService.AppSettings.StrokeWidth;
 
             yCenter = this.canvasView.CanvasSize.Height / 2;
-            rectHeight = this.canvasView.CanvasSize.Width / (float)5.0;
+            rectHeight = this.canvasView.CanvasSize.Width / 5f;
             yDelta = rectHeight / 2;
 
             // DrawRect takes x, y, width, height, so rectHeight is passed as a height rather than
@@ -247,10 +247,10 @@ namespace FenneMex.Views.Acquisizione
         /// </summary>
         SKPoint ConvertToPixel(Point pt)
         {
-            double _pt__Y = Device.RuntimePlatform == Device.iOS ? (pt.Y - tabBar.Height) : pt.Y;
+            double viewY = Device.RuntimePlatform == Device.iOS ? (pt.Y - tabBar.Height) : pt.Y;
             
             double xPixel = canvasView.CanvasSize.Width * pt.X / canvasView.Width;
-            double yPixel = canvasView.CanvasSize.Height * _pt__Y / canvasView.Height;
+            double yPixel = canvasView.CanvasSize.Height * viewY / canvasView.Height;
 
             return new SKPoint((float)xPixel, (float)yPixel);
         }

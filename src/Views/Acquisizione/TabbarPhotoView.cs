@@ -34,7 +34,7 @@ namespace FenneMex.Views.Acquisizione
             ColumnDefinitions.Add(columnDefinition);
             ColumnDefinitions.Add(columnDefinition);
 
-            var label0 = new Label
+            Continue = new Label
             {
                 HeightRequest = Device.Idiom == TargetIdiom.Phone ? 50 : 100,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -45,9 +45,8 @@ namespace FenneMex.Views.Acquisizione
                 FontAttributes = FontAttributes.Bold,
                 FontSize = Device.Idiom == TargetIdiom.Phone ? Device.GetNamedSize(NamedSize.Small, typeof(Label)): Device.GetNamedSize(NamedSize.Medium, typeof(Label))
             };
-            Continue = label0;
 
-            var label1 = new Label
+            Back = new Label
             {
                 HeightRequest = Device.Idiom == TargetIdiom.Phone ? 50 : 100,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -58,9 +57,8 @@ namespace FenneMex.Views.Acquisizione
                 FontAttributes = FontAttributes.Bold,
                 FontSize = Device.Idiom == TargetIdiom.Phone ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Medium, typeof(Label))
             };
-            Back = label1;
 
-            var label2 = new Label
+            this.TabBarTitle = new Label
             {
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center,
@@ -69,7 +67,6 @@ namespace FenneMex.Views.Acquisizione
                 FontAttributes = FontAttributes.Bold,
                 FontSize = Device.Idiom == TargetIdiom.Phone ? Device.GetNamedSize(NamedSize.Small, typeof(Label)) : Device.GetNamedSize(NamedSize.Medium, typeof(Label))
             };
-            this.TabBarTitle = label2;
 
             // Hidden but already running, so making it visible shows it spinning at once.
             this.ProgressCircle = new ActivityIndicator

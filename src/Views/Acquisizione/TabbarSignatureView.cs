@@ -34,13 +34,13 @@ namespace FenneMex.Views.Acquisizione
             // One star-width definition is added three times, which gives three equal columns. On
             // a 360-unit-wide phone bar with 18 units of padding on each side, each column is (360
             // - 36) / 3 = 108 units wide.
-            ColumnDefinition fixwidth = new ColumnDefinition();
-            fixwidth.Width = GridLength.Star;
-            ColumnDefinitions.Add(fixwidth);
-            ColumnDefinitions.Add(fixwidth);
-            ColumnDefinitions.Add(fixwidth);
+            ColumnDefinition columnDefinition = new ColumnDefinition();
+            columnDefinition.Width = GridLength.Star;
+            ColumnDefinitions.Add(columnDefinition);
+            ColumnDefinitions.Add(columnDefinition);
+            ColumnDefinitions.Add(columnDefinition);
 
-            Label continueLabel = new Label
+            Continue = new Label
             {
                 HeightRequest = Device.Idiom == TargetIdiom.Tablet ? 50 : 100,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -49,12 +49,10 @@ namespace FenneMex.Views.Acquisizione
                 HorizontalOptions = LayoutOptions.End,
                 Text = (continueText == "AVANTI") ? AppSettings.AvantiUpperCaseTag : continueText,
                 FontAttributes = FontAttributes.Bold,
-                FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Medium, typeof(Label)) : Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
             };
 
-            Continue = continueLabel;
-
-            Label backLabel = new Label
+            Back = new Label
             {
                 HeightRequest = Device.Idiom == TargetIdiom.Tablet ? 50 : 100,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -63,22 +61,18 @@ namespace FenneMex.Views.Acquisizione
                 HorizontalOptions = LayoutOptions.Start,
                 Text = (backText == "Indietro") ? AppSettings.IndietroUpperCaseTag : backText,
                 FontAttributes = FontAttributes.Bold,
-                FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Medium, typeof(Label)) : Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
             };
 
-            Back = backLabel;
-
-            Label tabBarTitle = new Label
+            TabBarTitle = new Label
             {
                 TextColor = Color.White,
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 Text = titleText,
                 FontAttributes = FontAttributes.Bold,
-                FontSize = Device.Idiom == TargetIdiom.Tablet ? Device.GetNamedSize(NamedSize.Medium, typeof(Label)) : Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
             };
-
-            TabBarTitle = tabBarTitle;
 
             // The spinner is always running but starts hidden. Showing busy state therefore only
             // requires toggling IsVisible; nothing needs to start or stop it.
@@ -93,18 +87,16 @@ namespace FenneMex.Views.Acquisizione
                 IsVisible = false,
             };
 
-            StackLayout centerLayout = new StackLayout
+            TabBarCenterLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 Margin = new Thickness(16, 0),
             };
 
-            TabBarCenterLayout = centerLayout;
-
             // The icon is given only a fixed width, so AspectFit scales its height to match the
             // image's proportions.
-            Image strokeSetting = new Image
+            StrokeSetting = new Image
             {
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
@@ -113,8 +105,6 @@ namespace FenneMex.Views.Acquisizione
                 Aspect = Aspect.AspectFit,
                 Source = "ic_settings_white.png",
             };
-
-            StrokeSetting = strokeSetting;
 
             TabBarCenterLayout.Children.Add(TabBarTitle);
             TabBarCenterLayout.Children.Add(StrokeSetting);

@@ -45,11 +45,9 @@ namespace FenneMex.Views.DettaglioGuida
 
             var orarioGuidaCell = new SViewCell(orarioCellImageUrl, orarioCellTitle, _appointment.GetStringOrarioGuida());
 
-            // The cast assumes ImageManager returns a FileImageSource; any other image source type
-            // throws here.
-            var veicoloCell = new SViewCell((FileImageSource)ImageManager.GetImageVehicle(_appointment.GetImageVeicoloGuida()), veicoloCellTitle, _appointment.GetVeicoloGuida());
+            var veicoloCell = new SViewCell(ImageManager.GetImageVehicle(_appointment.GetImageVeicoloGuida()), veicoloCellTitle, _appointment.GetVeicoloGuida());
 
-            var istruttoreCell = new SViewCell((FileImageSource)ImageManager.GetImageInstructor(_appointment.GetImageIstruttore()), istruttoreCellTitle, _appointment.GetIstruttoreGuida());
+            var istruttoreCell = new SViewCell(ImageManager.GetImageInstructor(_appointment.GetImageIstruttore()), istruttoreCellTitle, _appointment.GetIstruttoreGuida());
 
             // Note is read once and reused for both the cell and the empty check.
             string note = _appointment.GetNoteGuida();

@@ -85,10 +85,9 @@ namespace FenneMex.Views.DettaglioGuida
 
             var orarioGuidaCell = new SViewCell(orarioCellImageUrl, orarioCellTitle, _appointment.GetStringOrarioGuida());
 
-            // The cast assumes ImageManager returns a FileImageSource; any other type throws.
-            var veicoloCell = new SViewCell((FileImageSource)ImageManager.GetImageVehicle(_appointment.GetImageVeicoloGuida()), veicoloCellTitle, _appointment.GetVeicoloGuida());
+            var veicoloCell = new SViewCell(ImageManager.GetImageVehicle(_appointment.GetImageVeicoloGuida()), veicoloCellTitle, _appointment.GetVeicoloGuida());
 
-            var istruttoreCell = new SViewCell((FileImageSource)ImageManager.GetImageInstructor(_appointment.GetImageIstruttore()), istruttoreCellTitle, _appointment.GetIstruttoreGuida());
+            var istruttoreCell = new SViewCell(ImageManager.GetImageInstructor(_appointment.GetImageIstruttore()), istruttoreCellTitle, _appointment.GetIstruttoreGuida());
 
             var obbligatoriaCell = new SViewCell(obbligatoriaCellImageUrl, obbligatoriaCellTitle, _appointment.GetGuidaObbligatoria());
 

@@ -21,19 +21,19 @@ namespace FenneMex.Views.Drawer
         public AppNavigationDrawer()
         {
             agendaCell = new SViewCell(
-                (FileImageSource)"ic_agenda_istruttore.png",
+                "ic_agenda_istruttore.png",
                 App.TextResources.GetString("InstructorsAgenda"),
                 ""
             );
-            acquisireDatiCandidatoCell = new SViewCell((FileImageSource)"ic_tablet_wifi_menu.png", App.TextResources.GetString("AcquisisiciDatiCandidato"), App.TextResources.GetString("foto_firma_GDPR"));
-            dravofenSupportCell = new SViewCell((FileImageSource)"ic_services.png", "Servizi DRAVOFEN", "Stato dei servizi DRAVOFEN");
-            dravofenAuthenticator = new SViewCell((FileImageSource)"ic_qr_code.png", "DRAVOFEN Authenticator", "Servizio di autenticazione DRAVOFEN");
+            acquisireDatiCandidatoCell = new SViewCell("ic_tablet_wifi_menu.png", App.TextResources.GetString("AcquisisiciDatiCandidato"), App.TextResources.GetString("foto_firma_GDPR"));
+            dravofenSupportCell = new SViewCell("ic_services.png", "Servizi DRAVOFEN", "Stato dei servizi DRAVOFEN");
+            dravofenAuthenticator = new SViewCell("ic_qr_code.png", "DRAVOFEN Authenticator", "Servizio di autenticazione DRAVOFEN");
             // AutomationId lets UI tests find the settings entry.
-            impostazioniCell = new SViewCell((FileImageSource)"ic_settings.png", App.TextResources.GetString("Impostazioni"), "")
+            impostazioniCell = new SViewCell("ic_settings.png", App.TextResources.GetString("Impostazioni"), "")
             {
                 AutomationId = "SettingButton",
             };
-            logoutCell = new SViewCell((FileImageSource)"ic_logout.png", App.TextResources.GetString("logout"), App.TextResources.GetString("LogoutAccount"));
+            logoutCell = new SViewCell("ic_logout.png", App.TextResources.GetString("logout"), App.TextResources.GetString("LogoutAccount"));
             menuItemsTableView = new TableView
             {
                 BackgroundColor = Color.White,

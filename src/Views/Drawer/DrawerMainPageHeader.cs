@@ -28,7 +28,7 @@ namespace FenneMex.Views.Drawer
 
             Label title = new Label
             {
-                HeightRequest = Device.Idiom == TargetIdiom.Phone ? 50 : 50,
+                HeightRequest = 50,
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,

@@ -85,15 +85,15 @@ namespace FenneMex.Views.Drawer
         }
 
         Grid ContentLayout() {
-            var x = new Grid();
+            var grid = new Grid();
             var rowOne = new RowDefinition();
             rowOne.Height = GridLength.Auto;
             var rowTwo = new RowDefinition();
             rowTwo.Height = GridLength.Star;
-            x.RowDefinitions.Add(rowOne);
+            grid.RowDefinitions.Add(rowOne);
             // The canvas row takes the room that the title and the slider leave.
-            x.RowDefinitions.Add(rowTwo);
-            x.RowDefinitions.Add(rowOne);
+            grid.RowDefinitions.Add(rowTwo);
+            grid.RowDefinitions.Add(rowOne);
 
             var maxStrokeWidthTitle = new Label()
             {
@@ -193,14 +193,14 @@ namespace FenneMex.Views.Drawer
             penIndicator.Children.Add(slider);
             penIndicator.Children.Add(maxStrokeWidthIndicator);
 
-            x.Children.Add(exampleTitle, 0, 0);
-            x.Children.Add(penCanvas, 0, 1);
-            x.Children.Add(penIndicator, 0, 2);
+            grid.Children.Add(exampleTitle, 0, 0);
+            grid.Children.Add(penCanvas, 0, 1);
+            grid.Children.Add(penIndicator, 0, 2);
 
             // Hooked after the canvas is placed in the grid, so the first paint already uses the
             // saved width.
             canvasView.PaintSurface += OnCanvasViewPaintSurface;
-            return x;
+            return grid;
         }
 
         void OnCanvasViewPaintSurface(object sender, SKPaintSurfaceEventArgs args)

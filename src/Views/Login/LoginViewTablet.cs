@@ -23,7 +23,7 @@ namespace FenneMex.Views.Login
         StackLayout pageLayout;
         public LoginViewTablet()
         {
-            Frame whiteFrame = new Frame
+            Frame formFrame = new Frame
             {
                 CornerRadius = 12,
                 Opacity = 0.75,
@@ -126,7 +126,7 @@ namespace FenneMex.Views.Login
                 CornerRadius = new Thickness(12)
             };
 
-            Label vantagePoint = new Label
+            Label footerLabel = new Label
             {
                 Margin = new Thickness(0, 0, 0, 24),
                 VerticalOptions = LayoutOptions.End,
@@ -153,14 +153,14 @@ namespace FenneMex.Views.Login
                 Children = { logoLabelStack, vStackLayout }
             };
 
-            whiteFrame.Content = spacingStack;
+            formFrame.Content = spacingStack;
 
             // The frame and the footer label share one stack so the width rules in OnSizeAllocated
             // apply to both together.
             pageLayout = new StackLayout
             {
                 VerticalOptions = LayoutOptions.Fill,
-                Children = { whiteFrame, vantagePoint }
+                Children = { formFrame, footerLabel }
             };
 
             Content = pageLayout;

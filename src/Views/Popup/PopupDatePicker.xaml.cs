@@ -6,7 +6,7 @@ namespace FenneMex.Views.Popup
 {
 	/// <summary>
 	/// Popup that lets the user pick a date; the same handler is raised for OK and Cancel, so the
-	/// owner tells them apart by _dateTime.
+	/// owner tells them apart by SelectedDate.
 	/// </summary>
 	public class PopupGoToDateView : ContentView
 	{
@@ -14,12 +14,12 @@ namespace FenneMex.Views.Popup
 
 		public EventHandler GoToDateEventHandler { get; set; }
 		CustomButton OkButton, CancelButton;
-		public DateTime _dateTime { get; set; }
+		public DateTime SelectedDate { get; set; }
 		public PopupGoToDateView()
 		{
 			// Seeded with the sentinel from StarterDate so a cancelled popup leaves a value no
 			// real pick replaces; only OK overwrites it.
-			_dateTime = StarterDate();
+			SelectedDate = StarterDate();
 			CancelButton = new CustomButton();
 			CancelButton.AsCancelButton();
 			CancelButton.Clicked += CancelButton_Clicked;
@@ -100,20 +100,20 @@ namespace FenneMex.Views.Popup
 		/// </summary>
 		internal DateTime StarterDate()
 		{
-			return new DateTime(1900, 1, 1, 12, 0, 0);
+			return Config.StarterDateTime;
 		}
 
 		private void CancelButton_Clicked(object sender, EventArgs e)
 		{
-			// Raises the shared handler without touching _dateTime; throws if no handler was
+			// Raises the shared handler without touching SelectedDate; throws if no handler was
 			// assigned.
 			GoToDateEventHandler.Invoke(this, e);
 		}
 
 		private void OkButton_Clicked(object sender, EventArgs e)
 		{
-			// The picker's date is copied only here, so _dateTime changes only on OK.
-			_dateTime = GoToDatePicker.Date;
+			// The picker's date is copied only here, so SelectedDate changes only on OK.
+			SelectedDate = GoToDatePicker.Date;
 			GoToDateEventHandler.Invoke(this, e);
 		}
 	}

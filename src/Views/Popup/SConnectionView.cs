@@ -21,7 +21,7 @@ namespace FenneMex.Views.Popup
         /// </summary>
         public bool Dismiss { get; internal set; }
 
-        private const string WaitingText1 = "Attendere, connessione in corso...";
+        private const string WaitingText = "Attendere, connessione in corso...";
 
         public SConnectionView()
         {
@@ -37,9 +37,9 @@ namespace FenneMex.Views.Popup
 
             buttonDismiss.Clicked += DismissPopup_Clicked;
 
-            Label conAttempt1 = new Label
+            Label waitingLabel = new Label
             {
-                Text = WaitingText1,               
+                Text = WaitingText,               
                 VerticalTextAlignment = TextAlignment.Center,
                 TextColor = Black,
                 FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
@@ -57,7 +57,7 @@ namespace FenneMex.Views.Popup
                     VerticalOptions = LayoutOptions.Start,
                     HorizontalOptions = LayoutOptions.Center,
                     Children = {
-                            conAttempt1,                                
+                            waitingLabel,                                
                             new ActivityIndicator {
                                 Color = BlueDravofenColor,
                                 HorizontalOptions = LayoutOptions.Center,
